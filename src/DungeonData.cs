@@ -1,0 +1,5 @@
+/*◇-----ダンジョンデータ-----◇*/
+public class DungeonData {
+	public string[] name;
+	public FloorData[] floorData;
+}

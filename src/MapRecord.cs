@@ -1,0 +1,4 @@
+/*◇-----オートマップ 1マス-----◇*/
+public class MapRecord {
+	public int mapchip;	//MenuMap image index
+}

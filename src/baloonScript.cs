@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Status balloon over a character in battle.
+/// </summary>
+public class baloonScript : MonoBehaviour {
+
+	public CharData chardata;
+}

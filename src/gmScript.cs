@@ -1,0 +1,271 @@
+using System.Collections;
+using UnityEngine;
+using LitJson;
+
+/// <summary>
+/// Game manager on "GameManager": the player's and the system's data, the window stack, the text
+/// box, sounds, saves, screen changes, and the prefabs every screen opens.
+/// </summary>
+public class gmScript : MonoBehaviour {
+
+	public string gameVersion;
+
+	public PlayerData playerData;
+	public SystemData systemData;
+
+	// Window stack: three-letter codes, the last one is the open window.
+	public string windowMode = "";
+	public bool isCommand;
+	public int page;
+	public int pagemax;
+	public string category = "0";
+	public int infocategory = 1;
+	public string selectcharid = "-1";
+	public string selectitemid = "";
+	public string selectskillid = "";
+	public string selectequipid = "0";
+	public string selectid = "0";
+	public string charname = "";
+	public int charsex;
+	public int charjob;
+	public int cheattouch;
+	public int ischecktouch;
+	public bool isauto;
+	public bool isfree;
+	public bool isallsell;
+	public bool ismapchest;
+	public bool lvupchar1;
+	public bool lvupchar2;
+	public ChestData charangechest;
+	public CharData removeman;
+	public CharData judgman;
+
+	// Icons
+	public Texture[] iconjob_m;
+	public Texture[] iconjob_f;
+	public Texture[] iconjobs;
+	public Texture[] iconpos;
+	public Texture[] iconskill;
+	public Texture[] iconijou;
+	public Texture[] iconequip;
+	public Texture[] iconatri;
+	public GameObject arrow;
+
+	// Screens
+	public GameObject titlePrefab;
+	public GameObject townPrefab;
+	public GameObject dungeonPrefab;
+	public GameObject teamPrefab;
+	public GameObject reviewPrefab;
+	public GameObject skillPrefab;
+	public GameObject tutorialmark;
+	public GameObject UIDialog;
+	public GameObject winText;
+	public GameObject menuTown;
+	public GameObject menuSetting;
+	public GameObject menuDebug;
+	public GameObject menuList;
+	public GameObject menuItem;
+	public GameObject menuChar;
+	public GameObject menuTeam;
+	public GameObject menuJob;
+	public GameObject menuEnemy;
+	public GameObject menuInn;
+	public GameObject menuClinic;
+	public GameObject menuChest;
+	public GameObject[] menuBattle;
+	public GameObject[] menuDungeon;
+
+	private GameObject textbox;
+
+	void Awake () {
+		string text = PlayerPrefs.GetString ("systemdata");
+		systemData = text == "" ? new SystemData () : JsonMapper.ToObject<SystemData> (text);
+	}
+
+	#region Window stack
+
+	public string getWinstr () {
+		return windowMode.Length < 3 ? "" : windowMode.Substring (windowMode.Length - 3, 3);
+	}
+
+	public string getWintop () {
+		return windowMode.Length < 3 ? "" : windowMode.Substring (0, 3);
+	}
+
+	public string getCallstr () {
+		return windowMode.Length < 6 ? "" : windowMode.Substring (windowMode.Length - 6, 3);
+	}
+
+	public void backWinstr () {
+		if (windowMode.Length >= 3) {
+			windowMode = windowMode.Substring (0, windowMode.Length - 3);
+		}
+	}
+
+	/// <summary>
+	/// Opens the screen for the code on top of the stack and removes the current one.
+	/// </summary>
+	public void showWindow (GameObject currentMenu) {
+		GameObject screen;
+		switch (getWinstr ()) {
+		case "Twn": screen = menuTown; break;
+		case "Stg": screen = menuSetting; break;
+		case "Inn": screen = menuInn; break;
+		case "Cln": screen = menuClinic; break;
+		default: screen = menuList; break;
+		}
+		Instantiate (screen);
+		Destroy (currentMenu);
+	}
+
+	#endregion
+
+	/// <summary>
+	/// Writes three lines into a winText box; null writes into the box shown last.
+	/// </summary>
+	public void setTextbox (GameObject box, string text0, string text1, string text2) {
+		if (box == null) {
+			box = textbox ? textbox : GameObject.Find ("winText(Clone)");
+		}
+		textbox = box;
+		box.transform.Find ("text0").GetComponent<GUIText> ().text = text0;
+		box.transform.Find ("text1").GetComponent<GUIText> ().text = text1;
+		box.transform.Find ("text2").GetComponent<GUIText> ().text = text2;
+	}
+
+	#region Sound
+
+	public void playSe (string seName) {
+		GetComponent<Sound> ().playSE (seName);
+	}
+
+	public void playBGM (string bgmName, bool isLoop) {
+		GetComponent<Sound> ().playBGM (bgmName, isLoop);
+	}
+
+	public void stopBGM () {
+		GetComponent<Sound> ().stopBGM ();
+	}
+
+	public void DebugLog (string text) {
+		Debug.Log (text);
+	}
+
+	#endregion
+
+	#region Save
+
+	public void LoadPlayerdata () {
+		string text = PlayerPrefs.GetString ("playerdata");
+		playerData = text == "" ? newPlayerdata () : JsonMapper.ToObject<PlayerData> (text);
+	}
+
+	public void SavePlayerdata () {
+		PlayerPrefs.SetString ("playerdata", JsonMapper.ToJson (playerData));
+	}
+
+	public void SaveSystemdata () {
+		PlayerPrefs.SetString ("systemdata", JsonMapper.ToJson (systemData));
+	}
+
+	private PlayerData newPlayerdata () {
+		PlayerData data = new PlayerData ();
+		return data;
+	}
+
+	#endregion
+
+	/// <summary>
+	/// Packs the entries to the front of the array, keeping their order.
+	/// </summary>
+	public void sortItemData (ItemData[] items) {
+		int n = 0;
+		for (int i = 0; i < items.Length; i++) {
+			if (items [i] != null) {
+				items [n++] = items [i];
+			}
+		}
+		for (; n < items.Length; n++) {
+			items [n] = null;
+		}
+	}
+
+	public void sortCharData (CharData[] chars) {
+		int n = 0;
+		for (int i = 0; i < chars.Length; i++) {
+			if (chars [i] != null) {
+				chars [n++] = chars [i];
+			}
+		}
+		for (; n < chars.Length; n++) {
+			chars [n] = null;
+		}
+	}
+
+	public int getTeamElement (CharData chardata) {
+		for (int i = 0; i < playerData.teamData.Length; i++) {
+			if (playerData.teamData [i] != null && playerData.teamData [i].id == chardata.id) {
+				return i;
+			}
+		}
+		return -1;
+	}
+
+	/// <summary>
+	/// Screen change: after move frames the old screens and delobj go, after wait1 more frames bgm1
+	/// starts and showscreen1 opens, after wait2 more frames bgm2 and showscreen2. Commands are off
+	/// meanwhile. Arrays and their entries may be null.
+	/// </summary>
+	public void ShiftScreen (GameObject[] delscreen, int move, GameObject[] showscreen1, int wait1, string bgm1,
+		GameObject[] showscreen2, int wait2, string bgm2, GameObject[] delobj, bool fadeout = false, bool fadein = false) {
+		isCommand = false;
+		StartCoroutine (shift (delscreen, move, showscreen1, wait1, bgm1, showscreen2, wait2, bgm2, delobj));
+	}
+
+	IEnumerator shift (GameObject[] delscreen, int move, GameObject[] showscreen1, int wait1, string bgm1,
+		GameObject[] showscreen2, int wait2, string bgm2, GameObject[] delobj) {
+		for (int i = 0; i < move; i++) {
+			yield return null;
+		}
+		foreach (GameObject[] objs in new GameObject[][]{ delscreen, delobj }) {
+			if (objs != null) {
+				foreach (GameObject obj in objs) {
+					Destroy (obj);
+				}
+			}
+		}
+		yield return StartCoroutine (showScreens (showscreen1, wait1, bgm1));
+		yield return StartCoroutine (showScreens (showscreen2, wait2, bgm2));
+		isCommand = true;
+	}
+
+	IEnumerator showScreens (GameObject[] screens, int wait, string bgm) {
+		for (int i = 0; i < wait; i++) {
+			yield return null;
+		}
+		if (bgm != null) {
+			playBGM (bgm, true);
+		}
+		if (screens != null) {
+			foreach (GameObject screen in screens) {
+				if (screen != null) {
+					Instantiate (screen);
+				}
+			}
+		}
+	}
+
+	#region Use items and skills
+
+	public void selectItem (string itemId, string charId, GameObject window) {
+	}
+
+	public void useItem (ItemData item, CharData user, CharData[] targets, GameObject window) {
+	}
+
+	public void useSkill (SkillData skill, CharData user, CharData[] targets, GameObject window) {
+	}
+
+	#endregion
+}
