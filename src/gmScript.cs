@@ -72,6 +72,9 @@ public class gmScript : MonoBehaviour {
 	public GameObject menuEnemy;
 	public GameObject menuInn;
 	public GameObject menuClinic;
+	public GameObject menuGuild;
+	public GameObject menuName;
+	public GameObject menuShop;
 	public GameObject menuChest;
 	public GameObject[] menuBattle;
 	public GameObject[] menuDungeon;
@@ -110,9 +113,18 @@ public class gmScript : MonoBehaviour {
 		GameObject screen;
 		switch (getWinstr ()) {
 		case "Twn": screen = menuTown; break;
-		case "Stg": screen = menuSetting; break;
+		case "Bar": screen = menuGuild; break;
 		case "Inn": screen = menuInn; break;
 		case "Cln": screen = menuClinic; break;
+		case "Stg": screen = menuSetting; break;
+		case "Shp": screen = menuShop; break;
+		case "Ctm": screen = menuTeam; break;
+		case "Ich": screen = menuChar; break;
+		case "Sjb": case "Scb": screen = menuJob; break;
+		case "Sde": case "Sse": screen = menuEnemy; break;
+		case "Iib": case "Iis": case "Iic": case "Iie": case "Iiu": screen = menuItem; break;
+		case "Dgn": screen = menuDungeon [systemData.buttontype]; break;
+		case "Btl": screen = menuBattle [systemData.buttontype]; break;
 		default: screen = menuList; break;
 		}
 		Instantiate (screen);
@@ -159,6 +171,12 @@ public class gmScript : MonoBehaviour {
 	public void LoadPlayerdata () {
 		string text = PlayerPrefs.GetString ("playerdata");
 		playerData = text == "" ? newPlayerdata () : JsonMapper.ToObject<PlayerData> (text);
+		// The save holds the team apart from the roster: the team points at the roster's members again.
+		for (int i = 0; i < playerData.teamData.Length; i++) {
+			if (playerData.teamData [i] != null) {
+				playerData.teamData [i] = playerData.getCharDataId (playerData.teamData [i].id);
+			}
+		}
 	}
 
 	public void SavePlayerdata () {
@@ -169,8 +187,39 @@ public class gmScript : MonoBehaviour {
 		PlayerPrefs.SetString ("systemdata", JsonMapper.ToJson (systemData));
 	}
 
+	/// <summary>
+	/// A new game: in town at tutorial 1, the four "nothing equipped" items in bag slots 0-3, and
+	/// the arrays long enough for DataChest, every dungeon floor and the event flags. The empty
+	/// chest and map slots are filled by MenuTitle.touchstart.
+	/// </summary>
 	private PlayerData newPlayerdata () {
+		int floors = 0;
+		foreach (DungeonData dungeon in DataBase.dungeonData) {
+			floors += dungeon.floorData.Length;
+		}
 		PlayerData data = new PlayerData ();
+		data.teamData = new CharData[4];
+		data.charData = new CharData[20];
+		data.petData = new CharData[4];
+		data.enemyData = new CharData[4];
+		data.itemData = new ItemData[60];
+		data.kinkoData = new ItemData[60];
+		data.eventitemData = new ItemData[20];
+		for (int i = 0; i < 4; i++) {
+			data.itemData [i] = DataBase.getItemDataId ("000" + i);
+			data.itemData [i].bag = "" + i;
+		}
+		data.fixChest = new ChestData[JsonMapper.ToObject ((Resources.Load ("DataChest") as TextAsset).text).Count];
+		data.automap = new AutoMapData[floors];
+		data.automap_onetime = new AutoMapData[floors];
+		data.automap_mark = new AutoMapData[floors];
+		data.ijigenautomap = new IjigenMapData[400];
+		data.ijigenautomap_mark = new IjigenMapData[400];
+		data.placeData = new int[]{ -1, 0, 0, 0 };
+		data.eventflg = new int[20];
+		data.tutorial = 1;
+		data.karigoya = true;
+		data.setMoney (500);
 		return data;
 	}
 

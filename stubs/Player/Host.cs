@@ -18,6 +18,7 @@ public static class Host
 	public static void Boot()
 	{
 		Engine.Reset();
+		WWW.Server = SaveServer.Answer;
 		foreach (var name in new[] { "Main Camera", "GameManager", "SE", "logo" })
 			UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefabs/" + name)).name = name;
 	}

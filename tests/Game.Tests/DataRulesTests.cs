@@ -95,7 +95,7 @@ public class DataRulesTests
 		Assert.Equal(new[] { "0", "5", "2", "3" }, c.eq);
 		Assert.Equal("-1", p.getItemDataId("6").chara);
 		c.setArm(p.getItemDataId("1"));	// "nothing" is never marked worn
-		Assert.Equal("1", c.eq[1]);
+		Assert.Equal(("1", "-1"), (c.eq[1], p.getItemDataId("1").chara));
 		c.setArm(p.getItemDataId("6"));
 		c.disArm();
 		Assert.Equal(new[] { "0", "1", "2", "3" }, c.eq);
