@@ -156,6 +156,8 @@ public class UICloud : MonoBehaviour
 					yamitext = yamitext.Replace ("<u>", "\\u");
 					yamitext = yamitext.Replace ("<DOWNLOAD>", string.Empty);
 					gmscript.playerData = LitJson.JsonMapper.ToObject<PlayerData> (yamitext);
+					// Saved, as the game start loads the player's data from the save.
+					gmscript.SavePlayerdata ();
 				} else {
 					gmscript.playSe ("error");
                     GameObject dialog = Instantiate(gmscript.UIDialog);

@@ -34,6 +34,8 @@ public class CloudTests
 		Assert.Equal(1234, p.gm.playerData.getMoney());
 		Assert.Equal("素手", p.gm.playerData.itemData[0].name[0]);
 		Assert.Equal("Updata completed", p.Find<Text>("info").text);
+		p.Do("click UIDialog(Clone) yes", "click UICloud(Clone) back", "click Title(Clone) touchstart", "wait 100");
+		Assert.Equal(("Twn", 1234), (p.gm.windowMode, p.gm.playerData.getMoney()));
 	}
 
 	[Fact]
