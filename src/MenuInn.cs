@@ -48,6 +48,13 @@ public class MenuInn : MonoBehaviour {
         gmscript.setTextbox(
             textbox,DataBaseText.getText("inncomment0",gmscript.systemData.language),
             DataBaseText.getText("inncomment1",gmscript.systemData.language),DataBaseText.getText("inncomment2",gmscript.systemData.language));
+        //レベルアップ一覧 (once: its back opens the inn again)
+        if(gmscript.lvupchar1||gmscript.lvupchar2){
+            gmscript.lvupchar1=false;
+            gmscript.lvupchar2=false;
+            gmscript.windowMode+="Lup";
+            gmscript.showWindow(this.gameObject);
+        }
     }
     /// <summary>
     /// Empty body: the inn panel reacts only through its button callbacks, so a touch on the panel

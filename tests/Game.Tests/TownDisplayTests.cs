@@ -40,6 +40,11 @@ public class TownDisplayTests
 		p.Do("click myads buttonDownload", "click myads close");
 		Assert.Contains("OpenURL: https://play.google.com/store/apps/details?id=com.example.defenserpg2", p.log);
 		Assert.Null(GameObject.Find("myads"));
+		p.Do("click Title(Clone) touchstart", "wait 100", "click MenuTown(Clone) buttonInn", "wait 1");
+		p.gm.isCommand = false;
+		p.Do("tap innadclose");
+		Assert.True(p.gm.isCommand);
+		Assert.Null(GameObject.Find("innad"));
 	}
 
 	[Fact]
