@@ -649,7 +649,7 @@ public class MenuList : MonoBehaviour
                         // item, and then the source is deleted.
                         for (int i = 0; i < aItem.modify.Length; i++)
                         {
-                            if (aItem.modify != null)
+                            if (aItem.modify[i] != null)
                             {
                                 bItem.modify[i] = aItem.modify[i];
                             }
@@ -1218,9 +1218,9 @@ public class MenuList : MonoBehaviour
                 }
             }
 
-            // In equipment mode, the texts under icon_status are shifted as well, since they are
-            // one level deeper than the loop above reaches.
-            if (gmscript.windowMode.IndexOf("equip") != -1)
+            // In the changing room's equipment list, the texts under icon_status are shifted as well,
+            // since they are one level deeper than the loop above reaches.
+            if (gmscript.windowMode.IndexOf("SeiIchEim") != -1)
             {
                 for (int j = 0; j < list[i].transform.Find("icon_status").transform.childCount; j++)
                 {

@@ -17,7 +17,7 @@ public class MenuShop : MonoBehaviour
         gmscript = GameObject.Find("GameManager").GetComponent<gmScript>();
         textbox = (GameObject)Instantiate(gmscript.winText);
         textbox.transform.parent = gameObject.transform;
-		// Category "0" is the shop's default; the buy and sell lists later reset it to empty.
+		// Category "0" (the catalogue's item kind, weapons) is what the buy list shows.
 		gmscript.category = "0";
         Destroy(gmscript.arrow);
 
@@ -41,8 +41,7 @@ public class MenuShop : MonoBehaviour
 			if(gameObject.name == "button_buy")
 			{
 				gmscript.playSe("touch");
-				gmscript.windowMode = "shop_itembuy";
-				gmscript.category = string.Empty;
+				gmscript.windowMode += "Bim";
 				gmscript.pagemax = 0;
 				gmscript.page = 0;
 				GameObject menulist = (GameObject)Instantiate(gmscript.menuList);
@@ -51,7 +50,7 @@ public class MenuShop : MonoBehaviour
 			if(gameObject.name == "button_sell")
 			{
 				gmscript.playSe("touch");
-				gmscript.windowMode = "shop_itemsell";
+				gmscript.windowMode += "Sim";
 				gmscript.category = string.Empty;
 				gmscript.pagemax = 0;
 				gmscript.page = 0;
@@ -61,19 +60,26 @@ public class MenuShop : MonoBehaviour
 			if(gameObject.name == "button_judge")
 			{
 				gmscript.playSe("touch");
-				// Judge, modify and changing-room only set the mode and leave this screen open,
-				// while buy and sell replace it with the list menu.
-				gmscript.windowMode = "shop_itemjudge";
+				gmscript.windowMode += "Jim";
+				gmscript.page = 0;
+				Instantiate(gmscript.menuList);
+				Destroy(gameObject.transform.parent.gameObject);
 			}
 			if(gameObject.name == "button_modify")
 			{
 				gmscript.playSe("touch");
-				gmscript.windowMode = "shop_itemmodify";
+				gmscript.windowMode += "Smi";
+				gmscript.page = 0;
+				Instantiate(gmscript.menuList);
+				Destroy(gameObject.transform.parent.gameObject);
 			}
             if (gameObject.name == "button_changingroom")
             {
                 gmscript.playSe("touch");
-                gmscript.windowMode = "shop_itemequip";
+                gmscript.windowMode += "Sei";
+                gmscript.page = 0;
+                Instantiate(gmscript.menuList);
+                Destroy(gameObject.transform.parent.gameObject);
             }
 		}
     }
