@@ -125,10 +125,29 @@ public class gmScript : MonoBehaviour {
 		case "Iib": case "Iis": case "Iic": case "Iie": case "Iiu": screen = menuItem; break;
 		case "Dgn": screen = menuDungeon [systemData.buttontype]; break;
 		case "Btl": screen = menuBattle [systemData.buttontype]; break;
+		case "Ent": enterDungeon (currentMenu); return;
 		default: screen = menuList; break;
 		}
 		Instantiate (screen);
 		Destroy (currentMenu);
+	}
+
+	/// <summary>
+	/// The town's gate: the first floor of the first dungeon at its start cell, with that dungeon's
+	/// chests for this trip, and each member's scene object (obj) named by its team slot.
+	/// </summary>
+	private void enterDungeon (GameObject town) {
+		int[] start = DataBase.dungeonData [0].floorData [0].start;
+		playerData.placeData = new int[]{ 0, 0, start [0], start [1] };
+		playerData.dungeonChest = System.Array.FindAll (playerData.fixChest, chest => chest.place [0] == 0);
+		for (int i = 0; i < playerData.teamData.Length; i++) {
+			if (playerData.teamData [i] != null) {
+				playerData.teamData [i].obj = "TeamChar" + i;
+			}
+		}
+		windowMode = "Dgn";
+		ShiftScreen (new GameObject[]{ town, GameObject.Find ("Town(Clone)") }, 30, new GameObject[]{ dungeonPrefab, teamPrefab }, 0, null,
+			new GameObject[]{ menuDungeon [systemData.buttontype] }, 20, null, null);
 	}
 
 	#endregion
