@@ -196,6 +196,10 @@ public class gmScript : MonoBehaviour {
 				playerData.teamData [i] = playerData.getCharDataId (playerData.teamData [i].id);
 			}
 		}
+		// Likewise the trip's chests point at the fixed chests again, so a looted chest stays looted.
+		if (playerData.dungeonChest != null) {
+			playerData.dungeonChest = System.Array.FindAll (playerData.fixChest, chest => chest != null && chest.place [0] == playerData.placeData [0]);
+		}
 	}
 
 	public void SavePlayerdata () {

@@ -30,6 +30,7 @@ public class StartTests
 		d.fixChest[1] = null;
 		d.automap[1] = d.automap_onetime[0] = d.automap_mark[1] = null;
 		d.placeData = new[] { 0, 0, 19, 10 };
+		d.dungeonChest = new[] { d.fixChest[0] };
 		GameObject.Find("GameManager").GetComponent<gmScript>().SavePlayerdata();
 		var p = new Play(File.ReadAllText(PlayerPrefs.FilePath))
 			.Do("wait 400", "click Title(Clone) touchstart", "click Title(Clone) touchstart", "wait 100");
@@ -43,6 +44,7 @@ public class StartTests
 		Assert.NotNull(s.automap_onetime[0]);
 		Assert.NotNull(s.automap_mark[1]);
 		Assert.Equal("Dgn", p.gm.windowMode);
+		Assert.Same(s.fixChest[0], s.dungeonChest[0]);
 		Assert.Single(p.log, "SE:start");
 	}
 }
