@@ -252,26 +252,22 @@ public class gmScript : MonoBehaviour {
 	/// Packs the entries to the front of the array, keeping their order.
 	/// </summary>
 	public void sortItemData (ItemData[] items) {
-		int n = 0;
-		for (int i = 0; i < items.Length; i++) {
-			if (items [i] != null) {
-				items [n++] = items [i];
-			}
-		}
-		for (; n < items.Length; n++) {
-			items [n] = null;
-		}
+		pack (items);
 	}
 
 	public void sortCharData (CharData[] chars) {
+		pack (chars);
+	}
+
+	private static void pack<T> (T[] entries) where T : class {
 		int n = 0;
-		for (int i = 0; i < chars.Length; i++) {
-			if (chars [i] != null) {
-				chars [n++] = chars [i];
+		for (int i = 0; i < entries.Length; i++) {
+			if (entries [i] != null) {
+				entries [n++] = entries [i];
 			}
 		}
-		for (; n < chars.Length; n++) {
-			chars [n] = null;
+		for (; n < entries.Length; n++) {
+			entries [n] = null;
 		}
 	}
 

@@ -9,7 +9,7 @@ public class CloudTests
 	/// <summary>The prefs of a new game changed by change and saved.</summary>
 	internal static string Saved(Action<PlayerData> change)
 	{
-		var p = new Play().Do("wait 400", "click Title(Clone) touchstart", "wait 100");
+		var p = Play.NewGame();
 		change(p.gm.playerData);
 		p.gm.SavePlayerdata();
 		return File.ReadAllText(PlayerPrefs.FilePath);

@@ -9,7 +9,7 @@ public class DungeonTests
 	// A new game with a team of the given jobs, through the town's gate; no encounters.
 	static Play InDungeon(params int[] jobs)
 	{
-		var p = new Play().Do("wait 400", "click Title(Clone) touchstart", "wait 100");
+		var p = Play.NewGame();
 		for (int i = 0; i < jobs.Length; i++)
 		{
 			var c = new CharData { id = "" + (i + 1), name = new[] { "C" + i, "C" + i }, job = jobs[i], pos = 0 };

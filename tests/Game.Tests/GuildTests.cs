@@ -10,7 +10,7 @@ public class GuildTests
 	// A new game in the guild with the given roster; members (pos 0/1) fill the team slots in order.
 	static Play Guild(params CharData[] roster)
 	{
-		var p = new Play().Do("wait 400", "click Title(Clone) touchstart", "wait 100");
+		var p = Play.NewGame();
 		var d = p.gm.playerData;
 		for (int i = 0; i < roster.Length; i++) {
 			d.charData[i] = roster[i];

@@ -4,8 +4,6 @@ using Xunit;
 
 public class InnClinicTests
 {
-	static Play NewGame() => new Play().Do("wait 400", "click Title(Clone) touchstart", "wait 100");
-
 	static bool Shown(string key) => Engine.SceneObjects().Any(g => g.activeInHierarchy && g.GetComponent<GUIText>()?.text == DataBaseText.getText(key, 0));
 
 	static string Row(int i, string child) => GameObject.Find("list" + i).transform.Find(child).GetComponent<GUIText>().text;
@@ -27,7 +25,7 @@ public class InnClinicTests
 	[Fact]
 	public void StayHealsLevelsAndShowsLevelUpListOnce()
 	{
-		var p = NewGame();
+		var p = Play.NewGame();
 		var a = Member(p.gm, 0, 1);
 		var b = Member(p.gm, 1, 1);
 		a.charexp = b.charexp = 100;
@@ -53,7 +51,7 @@ public class InnClinicTests
 	[Fact]
 	public void StorageDepositsAndTakesBackWithinLimits()
 	{
-		var p = NewGame();
+		var p = Play.NewGame();
 		var pd = p.gm.playerData;
 		foreach (var id in new[] { "1000", "1100", "1200" }) pd.addItemData(DataBase.getItemDataId(id));
 		pd.itemData[4].chara = "9";
@@ -77,7 +75,7 @@ public class InnClinicTests
 	[Fact]
 	public void ClinicPricesAndCuresTheTeam()
 	{
-		var p = NewGame();
+		var p = Play.NewGame();
 		p.gm.playerData.tutorial = 15;
 		var a = Member(p.gm, 0, 3);
 		Member(p.gm, 1, 2).hp = 5;

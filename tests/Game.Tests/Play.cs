@@ -19,6 +19,9 @@ public class Play
 		Host.Boot();
 	}
 
+	/// <summary>A new game, started from the title into the town.</summary>
+	public static Play NewGame() => new Play().Do("wait 400", "click Title(Clone) touchstart", "wait 100");
+
 	public Play Do(params string[] commands)
 	{
 		foreach (var c in commands) Host.Do(c);

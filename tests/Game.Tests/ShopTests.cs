@@ -7,7 +7,7 @@ public class ShopTests
 	// A new game, the bag filled with the catalogue ids given (bag 4, 5, ...), then the shop.
 	static Play Shop(params string[] ids)
 	{
-		var p = new Play().Do("wait 400", "click Title(Clone) touchstart", "wait 100");
+		var p = Play.NewGame();
 		foreach (var id in ids) p.gm.playerData.addItemData(DataBase.getItemDataId(id));
 		return p.Do("click MenuTown(Clone) buttonShop", "wait 1");
 	}

@@ -4,12 +4,10 @@ using Xunit;
 
 public class StartTests
 {
-	static Play NewGame() => new Play().Do("wait 400", "click Title(Clone) touchstart", "wait 100");
-
 	[Fact]
 	public void NewGameStartsInTown()
 	{
-		var p = NewGame();
+		var p = Play.NewGame();
 		Assert.Equal("Twn", p.gm.windowMode);
 		Assert.NotNull(GameObject.Find("Town(Clone)"));
 		Assert.NotNull(GameObject.Find("MenuTown(Clone)"));
@@ -21,7 +19,7 @@ public class StartTests
 	[Fact]
 	public void SavedGameIsRepairedAndResumesInDungeon()
 	{
-		var d = NewGame().gm.playerData;
+		var d = Play.NewGame().gm.playerData;
 		d.money = -150;
 		d.itemData[4] = DataBase.getItemDataId("1000");
 		d.itemData[4].name = new[] { "Sword+3", "Sword+3" };

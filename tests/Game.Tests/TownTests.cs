@@ -4,12 +4,10 @@ using Xunit;
 
 public class TownTests
 {
-	static Play NewGame() => new Play().Do("wait 400", "click Title(Clone) touchstart", "wait 100");
-
 	[Fact]
 	public void TownMenuShowsTutorialHintsAndOpensFacilities()
 	{
-		var p = NewGame();
+		var p = Play.NewGame();
 		Assert.Equal(DataBaseText.getText("letsgoguild", 0), p.Find<GUIText>("text0").text);
 		Assert.Equal("button_guild", GameObject.Find("tutorialmark(Clone)").transform.parent.name);
 		foreach (var (step, target) in new[] { (3, "button_shop"), (5, "button_setting"), (6, "button_gate"), (17, "button_guild"), (8, null) })
@@ -33,7 +31,7 @@ public class TownTests
 	[Fact]
 	public void SettingsToggleSaveAndDelete()
 	{
-		var p = NewGame().Do("click MenuTown(Clone) buttonSetting", "wait 1", "tap button_sound");
+		var p = Play.NewGame().Do("click MenuTown(Clone) buttonSetting", "wait 1", "tap button_sound");
 		Assert.True(p.gm.systemData.sound);
 		Assert.True(p.Find<AudioSource>("BGM(Clone)").mute && p.Find<AudioSource>("SE").mute);
 		Assert.Equal("icon_soundon", p.Find<GUITexture>("button_sound").texture.name);
@@ -57,7 +55,7 @@ public class TownTests
 	[Fact]
 	public void KeypadOpensDebugOnlyForTheCode()
 	{
-		var p = NewGame().Do("click MenuTown(Clone) buttonSetting", "wait 1");
+		var p = Play.NewGame().Do("click MenuTown(Clone) buttonSetting", "wait 1");
 		for (int i = 0; i < 5; i++) p.Do("tap code");
 		Assert.Equal("TwnStgCod", p.gm.windowMode);
 		p.Do("wait 1", "click MenuCode(Clone) button1", "click MenuCode(Clone) cancel", "wait 1");
@@ -72,7 +70,7 @@ public class TownTests
 	[Fact]
 	public void WindowStackAndBackPath()
 	{
-		var p = NewGame();
+		var p = Play.NewGame();
 		var gm = p.gm;
 		gm.windowMode = "TwnBarSic";
 		Assert.Equal(("Sic", "Twn", "Bar"), (gm.getWinstr(), gm.getWintop(), gm.getCallstr()));
