@@ -45,4 +45,17 @@ public class MenuGuild : MonoBehaviour {
 		gmscript.showWindow (gameObject);
 	}
 
+	// The bag's items to use, and the team list of who uses a skill.
+	public void buttonItem(){
+		gmscript.page = 0;
+		gmscript.windowMode += "Uim";
+		gmscript.showWindow (gameObject);
+	}
+
+	public void buttonSkill(){
+		gmscript.page = 0;
+		gmscript.windowMode += "Ssc";
+		gmscript.showWindow (gameObject);
+	}
+
 }

@@ -288,6 +288,7 @@ public class MenuList : MonoBehaviour
                 // selectid holds a team slot index as text. The character chosen earlier is placed
                 // in that slot, and then its row position is set.
                 gmscript.playerData.teamData[int.Parse(gmscript.selectid)] = gmscript.playerData.getCharDataId(gmscript.selectcharid);
+                gmscript.playerData.teamData[int.Parse(gmscript.selectid)].obj = "TeamChar" + gmscript.selectid;
 
                 if (name == "button_front")
                 {
