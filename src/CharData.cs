@@ -20,6 +20,8 @@ public class CharData {
 	public int sp;
 	public int lv = 1;
 	public int charexp;			//exp toward the next level (an enemy: the exp it gives)
+	public int money;			//an enemy: the money it gives
+	public int defend;			//% of damage cut for the rest of the battle round (defend skills)
 	public int[] joblv = {1,1,1,1,1,1,1,1,1,1,1,1,1};
 	public int[] jobexp = new int[13];
 	public string[] skill = new string[30];	//learned skill ids from index 1

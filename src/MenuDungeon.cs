@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Dungeon menu (menuDungeon[0] / [1], two button layouts): a step, the map and the way back to
-/// town. The floor has no walls: a step takes the party one row toward row 0.
+/// Dungeon menu (menuDungeon[0] / [1], two button layouts): a step, the map, items, skills, the
+/// status and the way back to town. The floor has no walls: a step takes the party one row toward
+/// row 0.
 /// </summary>
 public class MenuDungeon : MonoBehaviour {
 
@@ -10,6 +11,7 @@ public class MenuDungeon : MonoBehaviour {
 	private GameObject textbox;
 
 	public GameObject menuMap;
+	public GameObject battlePrefab;
 
 	void Awake () {
 		GameObject.Find ("Main Camera").GetComponent<telretia2DScript> ().setScaling (gameObject);
@@ -66,9 +68,21 @@ public class MenuDungeon : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The battle's start (the battle issue): btlScript is started here with the floor's enemies.
+	/// A battle with one to four of the floor's enemies (copies, each on the battle's object
+	/// "EnemyChar"+slot); btlScript takes over from this menu.
 	/// </summary>
 	public void startBattle () {
+		int[] place = gmscript.playerData.placeData;
+		string[] enemy = DataBase.dungeonData [place [0]].floorData [place [1]].enemy;
+		CharData[] enemyData = gmscript.playerData.enemyData = new CharData[4];
+		int n = Random.Range (1, enemyData.Length + 1);
+		for (int i = 0; i < n; i++) {
+			enemyData [i] = DataBase.getEnemyData (enemy [Random.Range (0, enemy.Length)]);
+			enemyData [i].obj = "EnemyChar" + i;
+		}
+		gmscript.windowMode = "Btl";
+		Instantiate (battlePrefab);
+		Destroy (gameObject);
 	}
 
 	public void buttonMap () {
@@ -76,6 +90,27 @@ public class MenuDungeon : MonoBehaviour {
 		gmscript.windowMode += "Map";
 		Instantiate (menuMap);
 		Destroy (gameObject);
+	}
+
+	// The bag's items to use, the team list of who uses a skill, and the team's status, each a
+	// list on its first page.
+	public void buttonItem () {
+		openList ("Uim");
+	}
+
+	public void buttonSkill () {
+		openList ("Ssc");
+	}
+
+	public void buttonStatus () {
+		openList ("Stc");
+	}
+
+	private void openList (string code) {
+		gmscript.playSe ("touch");
+		gmscript.page = 0;
+		gmscript.windowMode += code;
+		gmscript.showWindow (gameObject);
 	}
 
 	/// <summary>

@@ -326,13 +326,78 @@ public class gmScript : MonoBehaviour {
 
 	#region Use items and skills
 
+	/// <summary>
+	/// The item panel's Use (in battle the item list's row): an item whose skill picks an ally opens
+	/// the team list (Suc), one that picks an enemy in battle the enemy picker (Sse); any other is
+	/// used at once by charId ("-1": nobody of the team, the stand-in "9999").
+	/// </summary>
 	public void selectItem (string itemId, string charId, GameObject window) {
+		ItemData item = playerData.getItemDataId (itemId);
+		SkillData skill = DataBase.getSkillDataId (item.askill);
+		playSe ("touch");
+		if (skill.target == 2 || skill.target == 4 && getWintop () == "Btl") {
+			windowMode += skill.target == 2 ? "Suc" : "Sse";
+			showWindow (window);
+		} else {
+			useItem (item, charId == "-1" ? DataBase.getEnemyData ("9999") : playerData.getCharDataId (charId), null, window);
+		}
 	}
 
+	/// <summary>
+	/// Runs the item's skill (askill) and returns to the item list. A tool is used up; a worn item
+	/// used in battle strikes with its skill and stays.
+	/// </summary>
 	public void useItem (ItemData item, CharData user, CharData[] targets, GameObject window) {
+		if (item.eq == 4) {
+			playerData.delItemData (item.bag);
+			sortItemData (playerData.itemData);
+		}
+		page = 0;
+		runSkill (DataBase.getSkillDataId (item.askill), user, targets, window, "Uim");
 	}
 
+	/// <summary>
+	/// Takes the SP and runs the skill, then returns to the skill list. Appraisal (2100) opens the
+	/// list of unknown items instead, each costing the appraiser (judgman) its SP; the camp (1900)
+	/// can be made once a trip.
+	/// </summary>
 	public void useSkill (SkillData skill, CharData user, CharData[] targets, GameObject window) {
+		if (skill.id == "2100") {
+			judgman = user;
+			page = 0;
+			windowMode += "Wim";
+			showWindow (window);
+			return;
+		}
+		user.setSp (user.getSp () - skill.sp);
+		if (skill.id == "1900") {
+			playerData.karigoya = false;
+		}
+		runSkill (skill, user, targets, window, "Usk");
+	}
+
+	// The targets, when not picked, are the skill's own: the user (1), the team (6), the first enemy
+	// (3) or the enemies. Outside battle the list opens again, and the skill runs the frame after,
+	// once the list has written its header, with its outcome in the list's own box.
+	private void runSkill (SkillData skill, CharData user, CharData[] targets, GameObject window, string list) {
+		UseSkillData use = new UseSkillData ();
+		use.useskill = skill;
+		use.user = user;
+		use.target = targets ?? (skill.target == 1 ? new CharData[]{ user } : skill.target == 6 ? playerData.teamData
+			: skill.target == 3 ? new CharData[]{ System.Array.Find (playerData.enemyData, e => e != null && e.status [1] == 0) } : playerData.enemyData);
+		windowMode = windowMode.Substring (0, windowMode.LastIndexOf (list) + 3);
+		Destroy (window);
+		if (getWintop () == "Btl") {
+			Instantiate (skillPrefab).GetComponent<useScript> ().useSkill (new UseSkillData[]{ use }, true);
+		} else {
+			StartCoroutine (runUse (use, Instantiate (menuList)));
+		}
+	}
+
+	IEnumerator runUse (UseSkillData use, GameObject list) {
+		yield return null;
+		textbox = list.transform.Find ("winText(Clone)").gameObject;
+		Instantiate (skillPrefab).GetComponent<useScript> ().useSkill (new UseSkillData[]{ use }, false);
 	}
 
 	#endregion

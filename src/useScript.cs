@@ -5,10 +5,14 @@ using UnityEngine;
 /// </summary>
 public class useScript : MonoBehaviour {
 
+	public GameObject menuReasearch;
+
 	/// <summary>
 	/// Damage (type 1: power % of the user's attack less half the target's defence, at least 1; a
-	/// member at 0 HP is down) or a status (type 4: power % chance) on each target, written in the
-	/// text box shown last; then this object goes.
+	/// member at 0 HP is down), a status (type 4: power % chance), healing (type 2: power HP, not to
+	/// one who is down), a cure (type 3: clears the status), defending (type 5: the user takes power %
+	/// less damage for the round) or research (type 6: the enemy's panel) on each target, written in
+	/// the text box shown last; then this object goes.
 	/// </summary>
 	public void useSkill (UseSkillData[] uses, bool isbattle) {
 		gmScript gmscript = GameObject.Find ("GameManager").GetComponent<gmScript> ();
@@ -22,6 +26,11 @@ public class useScript : MonoBehaviour {
 				string text = target.name [lang];
 				if (skill.type == 1) {
 					int damage = System.Math.Max (1, use.user.getAt () * skill.power / 100 - target.getDf () / 2);
+					// A critical hit (criticalrate %) doubles it; a defender takes its defend % less.
+					if (use.criticalrate > 0 && Random.Range (0, 100) < use.criticalrate) {
+						damage *= 2;
+					}
+					damage -= damage * target.defend / 100;
 					target.setHp (target.getHp () - damage);
 					if (target.getHp () == 0) {
 						target.status [1] = 1;
@@ -30,8 +39,22 @@ public class useScript : MonoBehaviour {
 				} else if (skill.type == 4 && Random.Range (0, 100) < skill.power) {
 					target.status [skill.status] = 1;
 					text += " " + skill.text [lang];
+				} else if (skill.type == 2 && target.status [1] == 0) {
+					int hp = target.getHp ();
+					target.setHp (hp + skill.power);
+					text += " HP+" + (target.getHp () - hp);
+				} else if (skill.type == 3) {
+					target.status [skill.status] = 0;
+					text += " " + skill.text [lang];
+				} else if (skill.type == 5) {
+					text += " " + skill.text [lang];
+				} else if (skill.type == 6) {
+					Instantiate (menuReasearch).GetComponent<MenuReasearch> ().startResearch (target);
 				}
 				gmscript.setTextbox (null, skill.name [lang], text, "");
+			}
+			if (skill.type == 5) {
+				use.user.defend = skill.power;
 			}
 
 			// Traps 5 and 6 do not go back to the loot list (MenuChest): the alarm calls a battle and
@@ -51,6 +74,10 @@ public class useScript : MonoBehaviour {
 					menu.GetComponent<MenuDungeon> ().startBattle ();
 				}
 			}
+		}
+		// In battle the turn goes on; after research it goes on when its panel closes.
+		if (isbattle && uses [0].useskill.type != 6) {
+			GameObject.Find ("Battle(Clone)").GetComponent<btlScript> ().startAction ();
 		}
 		Destroy (gameObject);
 	}

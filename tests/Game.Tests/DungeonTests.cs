@@ -150,9 +150,11 @@ public class DungeonTests
 			Assert.Null(GameObject.Find("MenuChest(Clone)"));
 			Assert.Null(GameObject.Find("Baloon_chest(Clone)"));
 			Assert.Null(GameObject.Find("MenuList(Clone)"));
-			Assert.NotNull(GameObject.Find("MenuDungeon(Clone)"));
-			Assert.Equal(("Dgn", row, true), (p.gm.windowMode, p.gm.playerData.placeData[2], p.gm.isCommand));
-			Assert.True(Shown(DataBase.getSkillDataId("800" + (trap - 1)).name[0]));
+			// The teleporter goes back to the dungeon menu, the alarm calls a battle.
+			Assert.Equal((trap == 6 ? "Dgn" : "Btl", row, true), (p.gm.windowMode, p.gm.playerData.placeData[2], p.gm.isCommand));
+			Assert.Equal(trap == 6, GameObject.Find("MenuDungeon(Clone)") != null);
+			Assert.Equal(trap == 5, GameObject.Find("MenuBattle(Clone)") != null);
+			Assert.Equal(trap == 6, Shown(DataBase.getSkillDataId("8005").name[0]));
 		}
 	}
 
