@@ -19,8 +19,8 @@ public class MenuGuild : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The team, the roster and the job change add their code to windowMode and open through
-	/// showWindow; the lists start on their first page.
+	/// The team, the roster, the job change, the items and the skills add their code to windowMode
+	/// and open through showWindow.
 	/// </summary>
 	public void buttonTeam(){
 		gmscript.windowMode += "Ctm";
@@ -28,9 +28,7 @@ public class MenuGuild : MonoBehaviour {
 	}
 
 	public void buttonChar(){
-		gmscript.page = 0;
-		gmscript.windowMode += "Sic";
-		gmscript.showWindow (gameObject);
+		openList ("Sic");
 	}
 
 	// The name entry has no code of its own: MenuName adds "Sjb" when it opens the job screen.
@@ -40,21 +38,21 @@ public class MenuGuild : MonoBehaviour {
 	}
 
 	public void buttonJob(){
-		gmscript.page = 0;
-		gmscript.windowMode += "Sjc";
-		gmscript.showWindow (gameObject);
+		openList ("Sjc");
 	}
 
-	// The bag's items to use, and the team list of who uses a skill.
 	public void buttonItem(){
-		gmscript.page = 0;
-		gmscript.windowMode += "Uim";
-		gmscript.showWindow (gameObject);
+		openList ("Uim");
 	}
 
 	public void buttonSkill(){
+		openList ("Ssc");
+	}
+
+	// The lists start on their first page.
+	private void openList(string code){
 		gmscript.page = 0;
-		gmscript.windowMode += "Ssc";
+		gmscript.windowMode += code;
 		gmscript.showWindow (gameObject);
 	}
 
