@@ -122,10 +122,7 @@ public class MenuDungeon : MonoBehaviour {
 		if (gmscript.playerData.tutorial == 14) {
 			gmscript.playerData.tutorial = 15;
 		}
-		gmscript.playerData.placeData = new int[]{ -1, 0, 0, 0 };
-		gmscript.windowMode = "Twn";
-		gmscript.ShiftScreen (new GameObject[]{ gameObject, GameObject.Find ("Dungeon(Clone)"), GameObject.Find ("Team(Clone)") }, 30,
-			new GameObject[]{ gmscript.townPrefab }, 0, "town", new GameObject[]{ gmscript.menuTown }, 20, null, null);
+		gmscript.backTown (gameObject);
 	}
 
 	// Records the party's cell in the floor's map and in this trip's (automap index: the floors of

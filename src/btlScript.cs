@@ -126,10 +126,7 @@ public class btlScript : MonoBehaviour {
 
 	// Carried back to town, as MenuDungeon.buttonTown does.
 	private void loseBattle () {
-		gmscript.playerData.placeData = new int[]{ -1, 0, 0, 0 };
-		gmscript.windowMode = "Twn";
-		gmscript.ShiftScreen (new GameObject[]{ gameObject, GameObject.Find ("Dungeon(Clone)"), GameObject.Find ("Team(Clone)") }, 30,
-			new GameObject[]{ gmscript.townPrefab }, 0, "town", new GameObject[]{ gmscript.menuTown }, 20, null, null);
+		gmscript.backTown (gameObject);
 	}
 
 	private static bool isAlive (CharData chr) {

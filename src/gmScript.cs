@@ -150,6 +150,17 @@ public class gmScript : MonoBehaviour {
 			new GameObject[]{ menuDungeon [systemData.buttontype] }, 20, null, null);
 	}
 
+	/// <summary>
+	/// Back from the dungeon to the town (the dungeon menu's way back, a lost battle); current goes
+	/// with the dungeon and the team. MenuTown.Start clears the trip.
+	/// </summary>
+	public void backTown (GameObject current) {
+		playerData.placeData = new int[]{ -1, 0, 0, 0 };
+		windowMode = "Twn";
+		ShiftScreen (new GameObject[]{ current, GameObject.Find ("Dungeon(Clone)"), GameObject.Find ("Team(Clone)") }, 30,
+			new GameObject[]{ townPrefab }, 0, "town", new GameObject[]{ menuTown }, 20, null, null);
+	}
+
 	#endregion
 
 	/// <summary>
