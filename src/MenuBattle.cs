@@ -220,7 +220,16 @@ public class MenuBattle : MonoBehaviour {
 				Destroy(gameObject.transform.parent.gameObject);
 			}
 
-			
+			// 道具: the item list, as the skill list opens
+			if(gameObject.name == "button_item"){
+				gmscript.playSe("touch");
+				gmscript.pagemax = 0;
+				gmscript.page = 0;
+				gmscript.windowMode += "Uim";
+				Instantiate(gmscript.menuList);
+				Destroy(GameObject.Find("iconYubi(Clone)"));
+				Destroy(gameObject.transform.parent.gameObject);
+			}
 
 			// ポジション変更
 			if(gameObject.name == "button_pos"){

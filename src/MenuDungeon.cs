@@ -114,14 +114,10 @@ public class MenuDungeon : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Back to town; the first return moves the tutorial from 14 to 15. MenuTown.Start clears the
-	/// trip.
+	/// Back to town. MenuTown.Start clears the trip.
 	/// </summary>
 	public void buttonTown () {
 		gmscript.playSe ("touch");
-		if (gmscript.playerData.tutorial == 14) {
-			gmscript.playerData.tutorial = 15;
-		}
 		gmscript.backTown (gameObject);
 	}
 

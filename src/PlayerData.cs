@@ -40,6 +40,11 @@ public class PlayerData {
 	//a copy into the first free bag slot; its bag id is the lowest from 4 that neither the bag nor
 	//storage uses, so ids stay unique while items move between them and the arrays are packed
 	public void addItemData(ItemData item){
+		//an event item (kind 7) goes among the event items, which the event-item list reads
+		if(item.item == 7){
+			eventitemData[System.Array.IndexOf(eventitemData, null)] = item.getClone();
+			return;
+		}
 		int n = 4;
 		while(getItemDataId("" + n) != null || getKinkoDataId("" + n) != null) n++;
 		for(int i = 4;i < itemData.Length;i++){

@@ -27,9 +27,6 @@ public class btlScript : MonoBehaviour {
 	public void startAction () {
 		CharData[] team = gmscript.playerData.teamData;
 		Destroy (GameObject.Find ("MarkInfo(Clone)"));
-		// The team's HP and SP as the last action left them.
-		GameObject.Find ("Team(Clone)").GetComponent<teamstatusScript> ().updataTeaminfo ();
-		GameObject.Find ("TeamInfo").GetComponent<teaminfoScript> ().updataTeaminfo ();
 		if (!System.Array.Exists (gmscript.playerData.enemyData, isAlive)) {
 			winBattle ();
 			return;

@@ -152,9 +152,13 @@ public class gmScript : MonoBehaviour {
 
 	/// <summary>
 	/// Back from the dungeon to the town (the dungeon menu's way back, a lost battle); current goes
-	/// with the dungeon and the team. MenuTown.Start clears the trip.
+	/// with the dungeon and the team; the first return moves the tutorial from 14 to 15. MenuTown.Start
+	/// clears the trip.
 	/// </summary>
 	public void backTown (GameObject current) {
+		if (playerData.tutorial == 14) {
+			playerData.tutorial = 15;
+		}
 		playerData.placeData = new int[]{ -1, 0, 0, 0 };
 		windowMode = "Twn";
 		ShiftScreen (new GameObject[]{ current, GameObject.Find ("Dungeon(Clone)"), GameObject.Find ("Team(Clone)") }, 30,
@@ -399,6 +403,8 @@ public class gmScript : MonoBehaviour {
 		windowMode = windowMode.Substring (0, windowMode.LastIndexOf (list) + 3);
 		Destroy (window);
 		if (getWintop () == "Btl") {
+			// The outcome goes into the battle's box, not into the list's box that goes this frame.
+			textbox = GameObject.Find ("Battle(Clone)").transform.Find ("winText(Clone)").gameObject;
 			Instantiate (skillPrefab).GetComponent<useScript> ().useSkill (new UseSkillData[]{ use }, true);
 		} else {
 			StartCoroutine (runUse (use, Instantiate (menuList)));

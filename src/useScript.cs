@@ -19,7 +19,9 @@ public class useScript : MonoBehaviour {
 		int lang = gmscript.systemData.language;
 		foreach (UseSkillData use in uses) {
 			SkillData skill = use.useskill;
-			foreach (CharData target in use.target) {
+			foreach (CharData slot in use.target) {
+				// An empty slot of a skill on oneself (target 1, as the battle menu's defend) is the user.
+				CharData target = slot ?? (skill.target == 1 ? use.user : null);
 				if (target == null) {
 					continue;
 				}
@@ -74,6 +76,12 @@ public class useScript : MonoBehaviour {
 					menu.GetComponent<MenuDungeon> ().startBattle ();
 				}
 			}
+		}
+		// What the uses changed shows at once on the dungeon's team panels.
+		GameObject team = GameObject.Find ("Team(Clone)");
+		if (team) {
+			team.GetComponent<teamstatusScript> ().updataTeaminfo ();
+			team.transform.Find ("TeamInfo").GetComponent<teaminfoScript> ().updataTeaminfo ();
 		}
 		// In battle the turn goes on; after research it goes on when its panel closes.
 		if (isbattle && uses [0].useskill.type != 6) {

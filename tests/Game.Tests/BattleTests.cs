@@ -118,6 +118,34 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void ItemsInBattleAndTheDefendLine()
+	{
+		var p = Fight(2, "1000", "1000");
+		var d = p.gm.playerData;
+		var (a, b, e1) = (d.teamData[0], d.teamData[1], d.enemyData[1]);
+		var btl = p.Find<btlScript>("Battle(Clone)");
+		string Line() => p.Find<GUIText>("text1").text;
+		foreach (var e in d.enemyData.Take(2)) e.hp = e.mhp = 200;
+		foreach (var id in new[] { "5000", "1500" }) d.addItemData(DataBase.getItemDataId(id));
+		b.setArm(d.getItemDataId("5"));
+		a.hp = 2;
+		p.Do("tap button_item", "wait 1");
+		Assert.Equal("BtlUim", p.gm.windowMode);
+		p.Do("tap list0", "wait 1", "tap list0", "wait 1");
+		Assert.Equal((12, null, b), (a.hp, d.getItemDataId("4"), btl.actionchar));
+		Assert.Equal(("C0 HP+10", "12/12"), (Line(), p.Find<GUIText>("CharHp0").text));
+
+		// The worn bow's skill aims through the enemy picker, and the bow stays.
+		p.Do("tap button_item", "wait 1", "tap list0", "wait 1");
+		Assert.Equal("BtlUimSse", p.gm.windowMode);
+		p.Do("tap enemy1", "wait 1");
+		Assert.True(e1.hp < 200);
+		Assert.Equal(("1500", a), (d.getItemDataId("5").id, btl.actionchar));
+		p.Do("tap button_defense", "wait 1");
+		Assert.Equal("C0 " + DataBase.getSkillDataId("0900").text[0], Line());
+	}
+
+	[Fact]
 	public void EscapeChanceFallsWithEachFailedTry()
 	{
 		var p = Fight(1, "1000");
@@ -167,8 +195,9 @@ public class BattleTests
 		Assert.NotNull(GameObject.Find("MenuBattle(Clone)"));
 
 		p.gm.playerData.teamData[0].hp = 1;
+		p.gm.playerData.tutorial = 14;
 		p.Do("tap button_defense", "wait 60");
-		Assert.Equal(("Twn", -1), (p.gm.windowMode, p.gm.playerData.placeData[0]));
+		Assert.Equal(("Twn", -1, 15), (p.gm.windowMode, p.gm.playerData.placeData[0], p.gm.playerData.tutorial));
 		Assert.NotNull(GameObject.Find("MenuTown(Clone)"));
 		Assert.Null(GameObject.Find("Battle(Clone)"));
 	}

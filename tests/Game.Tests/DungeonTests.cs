@@ -92,6 +92,8 @@ public class DungeonTests
 		for (int i = 4; i < 24; i++) d.itemData[i] = null;
 		p.Do("tap list0", "wait 1");
 		Assert.Equal("5000", d.itemData[4].id);
+		p.Do("tap list0", "wait 1");
+		Assert.Equal(("7000", null), (d.eventitemData[0].id, d.itemData[5]));
 		Assert.All(d.dungeonChest[0].itemdata, Assert.Null);
 		d.placeData[2] = 16;
 		Step(p.Do("click MenuList(Clone) buttonBack", "wait 1"), 1);
@@ -117,6 +119,7 @@ public class DungeonTests
 		Assert.Contains("SE:chestng", p.log);
 		Assert.Contains("chest_failed", balloon.played);
 		Assert.True(d.teamData[0].hp < d.teamData[0].getMaxHp());
+		Assert.Equal(d.teamData[0].hp + "/" + d.teamData[0].getMaxHp(), p.Find<GUIText>("CharHp0").text);
 		p.Do("wait 110");
 		Assert.Equal("DgnCim", p.gm.windowMode);
 		Assert.Null(GameObject.Find("MenuChest(Clone)"));
@@ -178,5 +181,9 @@ public class DungeonTests
 		d.placeData[2] = 3;
 		Step(p, 1);
 		Assert.Equal("Dgn", p.gm.windowMode);
+		// The Seal Stone opens the floor's last cell and sets the review prompt's flag.
+		d.placeData[2] = 1;
+		Step(p, 1).Do("tap list0", "wait 1");
+		Assert.Equal(1, d.eventflg[12]);
 	}
 }

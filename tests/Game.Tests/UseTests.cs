@@ -74,6 +74,7 @@ public class UseTests
 		p.Do("click MenuList(Clone) buttonBack", "wait 1", "click MenuGuild(Clone) buttonBack", "wait 1", "click MenuTown(Clone) buttonGate", "wait 60",
 			"click MenuDungeon(Clone) buttonSkill", "wait 1", "tap list1", "wait 1", "tap list1", "wait 2");
 		Assert.Equal((60, 15, false, "DgnSscUsk"), (a.hp, priest.sp, d.karigoya, p.gm.windowMode));
+		Assert.Equal(("60/" + a.getMaxHp(), "60/" + a.getMaxHp()), (p.Find<GUIText>("CharHp0").text, p.Find<UnityEngine.UI.Text>("hp0").text));
 		p.Do("tap list1", "wait 1");
 		Assert.True(Shown(DataBaseText.getText("karigoyadekinai", 0)));
 		Assert.Equal(15, priest.sp);
