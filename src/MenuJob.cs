@@ -45,6 +45,9 @@ public class MenuJob : MonoBehaviour {
 			chardata.setskill [0] = "" + (9 + job) + "00";
 
 			if (gmscript.getWinstr () == "Scb") {
+				// HP and SP within the new job's maximum.
+				chardata.setHp (chardata.getHp ());
+				chardata.setSp (chardata.getSp ());
 				gmscript.backWinstr ();
 			} else {
 				// A new character: level 1, full HP and SP, the lowest free id, the first free slot.

@@ -342,13 +342,18 @@ public class gmScript : MonoBehaviour {
 	#region Use items and skills
 
 	/// <summary>
-	/// The item panel's Use (in battle the item list's row): an item whose skill picks an ally opens
-	/// the team list (Suc), one that picks an enemy in battle the enemy picker (Sse); any other is
-	/// used at once by charId ("-1": nobody of the team, the stand-in "9999").
+	/// The item panel's Use (in battle the item list's row): an item whose skill does nothing or may
+	/// not be used here (user 2 dungeon, 3 battle, 4 town) is refused; one whose skill picks an ally
+	/// opens the team list (Suc), one that picks an enemy in battle the enemy picker (Sse); any other
+	/// is used at once by charId ("-1": nobody of the team, the stand-in "9999").
 	/// </summary>
 	public void selectItem (string itemId, string charId, GameObject window) {
 		ItemData item = playerData.getItemDataId (itemId);
 		SkillData skill = DataBase.getSkillDataId (item.askill);
+		if (skill.type == 0 || skill.user == 2 && getWintop () != "Dgn" || skill.user == 3 && getWintop () != "Btl" || skill.user == 4 && getWintop () != "Twn") {
+			playSe ("ng");
+			return;
+		}
 		playSe ("touch");
 		if (skill.target == 2 || skill.target == 4 && getWintop () == "Btl") {
 			windowMode += skill.target == 2 ? "Suc" : "Sse";

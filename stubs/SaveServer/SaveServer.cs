@@ -1,5 +1,6 @@
 // Stand-in for the game's save server (upload.php / download.php) that UICloud posts its form to through WWW:
-// keeps each NAME's PASS and PLAYDATA in memory for the process and answers as UICloud reads the text. No network.
+// keeps each NAME's PASS and PLAYDATA in memory for the process (an empty PLAYDATA is refused) and answers as UICloud
+// reads the text. No network.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -17,6 +18,7 @@ public static class SaveServer
 		{
 			case "upload.php":
 				if (user != null && user[0] != pass) return "ERROR1 wrong password";
+				if (fields["PLAYDATA"] == "") return "ERROR3 no play data";
 				users[name] = new[] { pass, fields["PLAYDATA"] };
 				return user == null ? "NEWRESIST" : "UPDATED";
 			case "download.php":

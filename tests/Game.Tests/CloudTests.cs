@@ -47,6 +47,10 @@ public class CloudTests
 		Assert.Null(GameObject.Find("UIDialog(Clone)"));
 		p.Do("type pass a", "click UICloud(Clone) download", "click UIDialog(Clone) yes", "wait 2");
 		Assert.StartsWith("ERROR", p.Find<Text>("info").text);
+		// With no save yet, the upload is refused.
+		p.Do("click UIDialog(Clone) yes", "click UICloud(Clone) upload", "click UIDialog(Clone) yes", "wait 2");
+		Assert.Equal(("ERROR3 no play data", null), (p.Find<Text>("info").text, p.gm.systemData.userpass));
+		PlayerPrefs.SetString("playerdata", "{}");
 		p.Do("click UIDialog(Clone) yes", "click UICloud(Clone) upload", "click UIDialog(Clone) yes", "wait 2",
 			"click UIDialog(Clone) yes", "type pass b", "click UICloud(Clone) upload", "click UIDialog(Clone) yes", "wait 2");
 		Assert.StartsWith("ERROR", p.Find<Text>("info").text);

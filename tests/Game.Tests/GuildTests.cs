@@ -75,6 +75,7 @@ public class GuildTests
 		Assert.Null(GameObject.Find("button_chardelete"));
 		p.Do("tap arrow_right");
 		Assert.Equal("C2", Text("MenuChar(Clone)/name"));
+		Assert.DoesNotContain(p.log, l => l.StartsWith("OpenURL"));
 		p.Do("tap arrow_right", "tap button_changeequip");
 		Assert.Equal(("C1", "素手"), (Text("MenuChar(Clone)/name"), Text("eqinfo0/name")));
 		Assert.Null(GameObject.Find("stateinfo"));
@@ -128,7 +129,7 @@ public class GuildTests
 	public void JobChangeNeedsNoStatusAndJobLevel20()
 	{
 		var ill = Ch("1", 1); ill.joblv[1] = 25; ill.status[2] = 1;
-		var ok = Ch("3", 1); ok.joblv[1] = 20; ok.sex = 1;
+		var ok = Ch("3", 1); ok.joblv[1] = 20; ok.sex = 1; ok.sp = 9;
 		var p = Guild(ill, Ch("2", 1), ok).Do("click MenuGuild(Clone) buttonJob", "wait 1", "tap list0");
 		Assert.True(Shown(DataBaseText.getText("tenshokudekinai1", 0)));
 		p.Do("tap list1");
@@ -138,6 +139,7 @@ public class GuildTests
 		Assert.Equal(("TwnBarSjcScb", 1, "job_f2"), (p.gm.windowMode, ok.job, GameObject.Find("job2").GetComponent<GUITexture>().texture.name));
 		p.Do("tap job2", "wait 1");
 		Assert.Equal((2, "1100", "TwnBar", 3), (ok.job, ok.setskill[0], p.gm.windowMode, p.gm.playerData.charData.Count(c => c != null)));
+		Assert.Equal((6, 6), (ok.hp, ok.sp));
 		Assert.NotNull(GameObject.Find("MenuGuild(Clone)"));
 	}
 }

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -14,6 +15,9 @@ public class StartTests
 		Assert.Contains("SE:start", p.log);
 		Assert.Equal(1, p.gm.playerData.tutorial);
 		Assert.All(p.gm.playerData.fixChest, c => Assert.NotNull(c.itemdata));
+		// Each sound effect's object goes after its time; the scene's SE stays.
+		p.Do("wait 130");
+		Assert.Equal(new[] { "BGM(Clone)", "SE" }, Engine.SceneObjects().Where(g => g.GetComponent<AudioSource>() != null).Select(g => g.name).Order());
 	}
 
 	[Fact]

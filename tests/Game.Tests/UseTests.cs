@@ -45,6 +45,18 @@ public class UseTests
 	}
 
 	[Fact]
+	public void AnItemThatDoesNothingHereIsRefusedAndKept()
+	{
+		var p = Guild(true, 1);
+		foreach (var id in new[] { "6000", "1100" }) p.gm.playerData.addItemData(DataBase.getItemDataId(id));
+		p.Do("click MenuGuild(Clone) buttonItem", "wait 1");
+		foreach (var row in new[] { "list0", "list1" })
+			p.Do("tap " + row, "wait 1", "tap button_use", "wait 1", "click MenuItem(Clone) buttonBack", "wait 1");
+		Assert.Equal(2, p.log.Count(l => l == "SE:ng"));
+		Assert.Equal(("6000", "1100", "TwnBarUim"), (p.gm.playerData.getItemDataId("4").id, p.gm.playerData.getItemDataId("5").id, p.gm.windowMode));
+	}
+
+	[Fact]
 	public void HealNeedsSpAndNoBlockingStatusCampOnlyOnceATripInTheDungeon()
 	{
 		// The priest (2, Heal 1200 and Camp 1900) joins through the team screen, which names its scene object.
