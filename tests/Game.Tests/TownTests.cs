@@ -68,6 +68,26 @@ public class TownTests
 	}
 
 	[Fact]
+	public void DebugFlagsMakeBuyingFreeListTheCatalogueAndMapEveryChest()
+	{
+		var p = Play.NewGame();
+		var d = p.gm.playerData;
+		d.charData[0] = d.teamData[0] = new CharData { id = "1", name = new[] { "A", "A" }, job = 1, pos = 0 };
+		p.Do("click MenuTown(Clone) buttonSetting", "wait 1", "tap code", "tap code", "tap code", "tap code", "tap code");
+		p.Do(Enumerable.Range(0, 10).Select(i => "click MenuCode(Clone) button" + i).ToArray());
+		p.Do("wait 1", "tap button_free", "tap button_allsell", "tap button_mapchest", "tap button_mapchest", "wait 1");
+		Assert.Equal(("ismapchest: OFF", true, true, false), (p.Find<GUIText>("text0").text, p.gm.isfree, p.gm.isallsell, p.gm.ismapchest));
+		p.Do("tap button_mapchest", "click MenuDebug(Clone) buttonBack", "wait 1", "click MenuSetting(Clone) buttonBack", "wait 1",
+			"click MenuTown(Clone) buttonShop", "wait 1", "tap button_buy", "wait 1");
+		Assert.Equal(("素手", (DataBase.itemData.Length - 1) / 5), (GameObject.Find("list0").transform.Find("name").GetComponent<GUIText>().text, p.gm.pagemax));
+		p.Do("tap list4", "wait 1", "tap button_buy", "wait 1");
+		Assert.Equal((500, "1000"), (d.getMoney(), d.getItemDataId("4").id));
+		p.Do("click MenuList(Clone) buttonBack", "wait 1", "click MenuShop(Clone) buttonBack", "wait 1",
+			"click MenuTown(Clone) buttonGate", "wait 60", "click MenuDungeon(Clone) buttonMap", "wait 1");
+		Assert.Equal("mark_chest", p.Find<GUITexture>("mark8_10").texture.name);
+	}
+
+	[Fact]
 	public void WindowStackAndBackPath()
 	{
 		var p = Play.NewGame();
