@@ -32,22 +32,12 @@ public class MenuDebug : MonoBehaviour
         if (telretia.getTouchDown(gameObject) && gmscript.isCommand)
         {
             gmscript.playSe("touch");
-            string text = string.Empty;
-            if (gameObject.name == "button_free")
-            {
-                gmscript.isfree = !gmscript.isfree;
-                text = "isfree: " + (gmscript.isfree ? "ON" : "OFF");
-            }
-            if (gameObject.name == "button_allsell")
-            {
-                gmscript.isallsell = !gmscript.isallsell;
-                text = "isallsell: " + (gmscript.isallsell ? "ON" : "OFF");
-            }
-            if (gameObject.name == "button_mapchest")
-            {
-                gmscript.ismapchest = !gmscript.ismapchest;
-                text = "ismapchest: " + (gmscript.ismapchest ? "ON" : "OFF");
-            }
+            bool on = false;
+            if (gameObject.name == "button_free") on = gmscript.isfree = !gmscript.isfree;
+            if (gameObject.name == "button_allsell") on = gmscript.isallsell = !gmscript.isallsell;
+            if (gameObject.name == "button_mapchest") on = gmscript.ismapchest = !gmscript.ismapchest;
+            // The button's name after "button_" names its flag: isfree, isallsell, ismapchest.
+            string text = "is" + gameObject.name.Substring(7) + ": " + (on ? "ON" : "OFF");
             gmscript.setTextbox(gameObject.transform.parent.GetComponent<MenuDebug>().textbox, text, string.Empty, string.Empty);
         }
     }
