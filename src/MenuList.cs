@@ -195,8 +195,8 @@ public class MenuList : MonoBehaviour
                 }
 
                 // This array gets one slot more than the matching items, and the last slot stays
-                // null. Rows are shown only up to listnum, so the null entry is never read.
-                // pagemax, however, is computed from Length, which includes it.
+                // null. Rows are shown only up to listnum, so the null entry is never read, and
+                // pagemax is computed from listnum, which leaves it out.
                 itemdata = new ItemData[listnum + 1];
                 listnum = 0;
                 for (int i = 0; i < gmscript.playerData.itemData.Length; i++)
@@ -210,7 +210,7 @@ public class MenuList : MonoBehaviour
 
                 // Last page index for five rows per page. For example, 12 entries give floor(11 /
                 // 5) = 2, so pages run 0..2.
-                gmscript.pagemax = Mathf.FloorToInt((float)(itemdata.Length - 1) / maxlist);
+                gmscript.pagemax = Mathf.FloorToInt((float)(listnum - 1) / maxlist);
             }
 
             UpdataDataBase();
@@ -1255,8 +1255,8 @@ public class MenuList : MonoBehaviour
                 }
             }
 
-            // Unlike the Jim/Wim and Eim/Cim lists, character lists are sized exactly, so pagemax
-            // uses the true count.
+            // Unlike the Jim/Wim and Eim/Cim lists, character lists are sized exactly; pagemax uses
+            // the true count in both.
             gmscript.pagemax = Mathf.FloorToInt((float)(chardata.Length - 1) / maxlist);
         }
 
@@ -1676,7 +1676,7 @@ public class MenuList : MonoBehaviour
 
             if (itemdata.Length != 0)
             {
-                gmscript.pagemax = Mathf.FloorToInt((float)(itemdata.Length - 1) / maxlist);
+                gmscript.pagemax = Mathf.FloorToInt((float)(listnum - 1) / maxlist);
             }
         }
 
@@ -1710,7 +1710,7 @@ public class MenuList : MonoBehaviour
 
             if (itemdata.Length != 0)
             {
-                gmscript.pagemax = Mathf.FloorToInt((float)(itemdata.Length - 1) / maxlist);
+                gmscript.pagemax = Mathf.FloorToInt((float)(listnum - 1) / maxlist);
             }
         }
 
@@ -1910,6 +1910,12 @@ public class MenuList : MonoBehaviour
             }
                         gmscript.pagemax = Mathf.FloorToInt((float)(chardata.Length - 1) / maxlist);
 
+        }
+
+        // A list that has shrunk past the page shown goes back to its last page.
+        if (gmscript.page > gmscript.pagemax)
+        {
+            gmscript.page = System.Math.Max(gmscript.pagemax, 0);
         }
 
         // The page is always redrawn after the data changes, so rows never show stale entries.
@@ -2234,8 +2240,8 @@ public class MenuList : MonoBehaviour
                     {
                         list[i].GetComponent<MenuList>().id = itemdata[i + (gmscript.page * maxlist)].bag;
                     }
-                    // eleno is the row's position on the current page, without the page offset.
-                    list[i].GetComponent<MenuList>().eleno = i;
+                    // eleno is the row's entry index, with the page offset.
+                    list[i].GetComponent<MenuList>().eleno = i + (gmscript.page * maxlist);
                 }
 
                 if (gmscript.getWinstr() == "Usk" || gmscript.getWinstr() == "Csk")

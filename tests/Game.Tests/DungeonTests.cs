@@ -98,6 +98,14 @@ public class DungeonTests
 		d.placeData[2] = 16;
 		Step(p.Do("click MenuList(Clone) buttonBack", "wait 1"), 1);
 		Assert.Equal("Dgn", p.gm.windowMode);
+
+		// Six entries: the row tapped on page two is the one taken, and the five left fit on one page.
+		p.gm.charangechest.itemdata = new[] { "5000", "1000", "1100", "1200", "1500", "2000" }.Select(DataBase.getItemDataId).ToArray();
+		d.placeData[2] = 16;
+		Step(p, 1).Do("tap list0", "wait 1", "tap button_right", "wait 1", "tap list0", "wait 1");
+		Assert.Equal("2000", d.itemData[5].id);
+		Assert.Equal(("1500", 0, true), (p.gm.charangechest.itemdata[4].id, p.gm.page, GameObject.Find("list0") != null));
+		Assert.Null(GameObject.Find("button_right"));
 	}
 
 	[Fact]
