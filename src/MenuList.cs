@@ -641,18 +641,24 @@ public class MenuList : MonoBehaviour
                         gmscript.playSe("ng");
                         gmscript.setTextbox(gameObject.transform.parent.GetComponent<MenuList>().textbox, DataBaseText.getText("okanegatarinai", gmscript.systemData.language), string.Empty, string.Empty);
                     }
+                    // The receiving item needs a free slot for each of the source's gems.
+                    else if (System.Array.FindAll(aItem.modify, g => g != null).Length > System.Array.FindAll(bItem.modify, g => g == null).Length)
+                    {
+                        gmscript.playSe("ng");
+                        gmscript.setTextbox(gameObject.transform.parent.GetComponent<MenuList>().textbox, DataBaseText.getText("kaizouakinashi", gmscript.systemData.language), string.Empty, string.Empty);
+                    }
                     else
                     {
                         gmscript.playSe("modify");
 
                         gmscript.playerData.changeMoney(-1 * price);
-                        // The source's modifications are copied slot by slot onto the receiving
-                        // item, and then the source is deleted.
+                        // Each of the source's modifications goes into the receiving item's first
+                        // free slot, beside the gems it has, and then the source is deleted.
                         for (int i = 0; i < aItem.modify.Length; i++)
                         {
                             if (aItem.modify[i] != null)
                             {
-                                bItem.modify[i] = aItem.modify[i];
+                                bItem.modify[System.Array.IndexOf(bItem.modify, null)] = aItem.modify[i];
                             }
                         }
                         gmscript.playerData.delItemData(gmscript.selectitemid);

@@ -128,11 +128,16 @@ public class ShopTests
 		p.Do("tap button_extract", "wait 1");
 		Assert.True(Says("soubitoridasanai"));
 		c.disArm();
-		Bag(p, "5").modify[2] = "6000";
+		for (int i = 0; i < 9; i++) Bag(p, "5").modify[i] = "6000";
 		p.Do("tap button_extract", "wait 1");
 		Assert.Equal(("TwnShpSmiIicSeo", "弓", "115"), (p.gm.windowMode, Rows("name"), Rows("price")));
 		p.Do("tap list0", "wait 1");
-		Assert.Equal(("TwnShpSmi", 235, null, "60006000"), (p.gm.windowMode, d.getMoney(), Bag(p, "4"), Bag(p, "5").modify[1] + Bag(p, "5").modify[2]));
+		Assert.True(Says("kaizouakinashi"));
+		Assert.Equal(350, d.getMoney());
+		// The receiver's own gems stay and the source's go into its free slots.
+		Bag(p, "5").modify = new[] { "6000", "6000", null, null, null, null, null, null, null };
+		p.Do("tap list0", "wait 1");
+		Assert.Equal(("TwnShpSmi", 235, null, "600060006000"), (p.gm.windowMode, d.getMoney(), Bag(p, "4"), string.Concat(Bag(p, "5").modify)));
 		Assert.Equal("弓", Rows("name"));
 	}
 
