@@ -298,6 +298,7 @@ public class MenuChar : MonoBehaviour{
             button_equip.SetActive(false);
             button_pos.SetActive(false);
             button_teamout.SetActive(false);
+			this.transform.Find("pos").GetComponent<GUITexture>().texture = null;
 			this.transform.Find("button_changepos").GetComponent<GUITexture>().texture = null;
 		}
 

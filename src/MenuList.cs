@@ -267,7 +267,7 @@ public class MenuList : MonoBehaviour
                 // skip the price view and return to 2.
                 if (gmscript.infocategory > 4)
                 {
-                    if (gmscript.getWinstr() == "Bim" || gmscript.getWinstr() == "Sim" || gmscript.getWinstr() == "Smo" || gmscript.getWinstr() == "Jim")
+                    if (gmscript.getWinstr() == "Bim" || gmscript.getWinstr() == "Sim" || gmscript.getWinstr() == "Smo" || gmscript.getWinstr() == "Jim" || gmscript.getWinstr() == "Sro"|| gmscript.getWinstr() == "Seo")
                     {
                         gmscript.infocategory = 1;
                     }
