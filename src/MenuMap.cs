@@ -49,10 +49,6 @@ public class MenuMap : MonoBehaviour
             this.start_x = 100.0f * this.scale;
             this.start_y = 450.0f * this.scale;
 
-            GameObject temp = GameObject.Find("mapchip");
-            GameObject box = GameObject.Find("mapchip_box");
-            GameObject temp2 = GameObject.Find("mapmark");
-
             this.count = 0;
 
             this.MapUpData();
@@ -103,78 +99,77 @@ public class MenuMap : MonoBehaviour
 				// Cleared first so a cell with no record ends up blank rather than keeping the
 				// previous floor's texture.
 				temp.transform.GetComponent<GUITexture>().texture = null;
-                int num = j * 20 + i;
+                int cell = j * 20 + i;
                 if (gmscript.playerData.placeData[0] == 50)
                 {
-                    if (gmscript.playerData.ijigenautomap[num] != null)
+                    if (gmscript.playerData.ijigenautomap[cell] != null)
                     {
-                        int num2 = gmscript.playerData.ijigenautomap[num].map;
-						temp.transform.GetComponent<GUITexture>().texture = this.mapimage1[num2];
+                        int chip = gmscript.playerData.ijigenautomap[cell].map;
+						temp.transform.GetComponent<GUITexture>().texture = this.mapimage1[chip];
                     }
                 }
                 else
                 {
-                    if (this.mapdata.maprecord[num] != null)
+                    if (this.mapdata.maprecord[cell] != null)
                     {
-                        int num2 = this.mapdata.maprecord[num].mapchip;
-						temp.transform.GetComponent<GUITexture>().texture = this.mapimage1[num2];
+                        int chip = this.mapdata.maprecord[cell].mapchip;
+						temp.transform.GetComponent<GUITexture>().texture = this.mapimage1[chip];
                     }
                     // Onetime tiles are drawn after the base tile so they override it.
-                    if (this.mapdata_onetime.maprecord[num] != null)
+                    if (this.mapdata_onetime.maprecord[cell] != null)
                     {
-                        int num3 = this.mapdata_onetime.maprecord[num].mapchip;
-						temp.transform.GetComponent<GUITexture>().texture = this.mapimage2[num3];
+                        int chip = this.mapdata_onetime.maprecord[cell].mapchip;
+						temp.transform.GetComponent<GUITexture>().texture = this.mapimage2[chip];
                     }
                 }
 
                 GameObject temp2 = GameObject.Find("mark"+ j +"_"+ i);
                 temp2.transform.GetComponent<GUITexture>().texture = null;
-                num = j * 20 + i;
                 if (gmscript.playerData.placeData[0] == 50)
                 {
-                    if (gmscript.playerData.ijigenautomap_mark[num] != null)
+                    if (gmscript.playerData.ijigenautomap_mark[cell] != null)
                     {
-                        int num2 = gmscript.playerData.ijigenautomap_mark[num].map;
-                        temp2.transform.GetComponent<GUITexture>().texture = this.markimage[num2];
+                        int chip = gmscript.playerData.ijigenautomap_mark[cell].map;
+                        temp2.transform.GetComponent<GUITexture>().texture = this.markimage[chip];
                     }
                 }
                 else
                 {
-                    if (this.mapdata_mark.maprecord[num] != null)
+                    if (this.mapdata_mark.maprecord[cell] != null)
                     {
-                        int num2 = this.mapdata_mark.maprecord[num].mapchip;
-                        temp2.transform.GetComponent<GUITexture>().texture = this.markimage[num2];
+                        int chip = this.mapdata_mark.maprecord[cell].mapchip;
+                        temp2.transform.GetComponent<GUITexture>().texture = this.markimage[chip];
                     }
                 }
                 // A party member with job 4, or the ismapchest flag, turns on chest markers.
-                bool flag = false;
+                bool ischestmark = false;
                 for (int v = 0; v < gmscript.playerData.teamData.Length; v++)
                 {
                     if (gmscript.playerData.teamData[v] != null && gmscript.playerData.teamData[v].job == 4)
                     {
-                        flag = true;
+                        ischestmark = true;
                         break;
                     }
                 }
                 // Chest marker index 20 of markimage overwrites any other mark in that cell.
-                if(flag || gmscript.ismapchest)
+                if(ischestmark || gmscript.ismapchest)
                 {
                     for (int v = 0; v < gmscript.playerData.dungeonChest.Length; v++)
                     {
                         if (gmscript.playerData.dungeonChest[v] != null)
                         {
-                            int[] array = gmscript.playerData.placeData;
-                            int[] array2 = gmscript.playerData.dungeonChest[v].place;
+                            int[] place = gmscript.playerData.placeData;
+                            int[] chestplace = gmscript.playerData.dungeonChest[v].place;
                             // In dungeon 50 the chest's dungeon number is ignored and only the
                             // floor has to match.
-                            if (array2[0] == array[0] || array[0] == 50)
+                            if (chestplace[0] == place[0] || place[0] == 50)
                             {
-                                if (array2[1] == array[1])
+                                if (chestplace[1] == place[1])
                                 {
                                     // Without ismapchest, only chests within 3 cells of the party
                                     // on both axes are shown; the range test is strict, so the
                                     // party at row 10 reveals rows 7 to 13.
-                                    if(array2[2] == j && array2[3] == i && array2[2] > array[2] - 4 && array2[2] < array[2] + 4 && array2[3] > array[3] - 4 && array2[3] < array[3] + 4)
+                                    if(chestplace[2] == j && chestplace[3] == i && chestplace[2] > place[2] - 4 && chestplace[2] < place[2] + 4 && chestplace[3] > place[3] - 4 && chestplace[3] < place[3] + 4)
                                     {
                                         // Chests whose item slots are all null are treated as
                                         // looted and get no marker.
@@ -198,11 +193,11 @@ public class MenuMap : MonoBehaviour
                             // distance or contents.
                             if (gmscript.ismapchest)
                             {
-                                if (array2[0] == array[0] || array[0] == 50)
+                                if (chestplace[0] == place[0] || place[0] == 50)
                                 {
-                                    if (array2[1] == array[1])
+                                    if (chestplace[1] == place[1])
                                     {
-                                        if (array2[2] == j && array2[3] == i)
+                                        if (chestplace[2] == j && chestplace[3] == i)
                                         {
                                             temp2.transform.GetComponent<GUITexture>().texture = this.markimage[20];
                                         }
