@@ -25,7 +25,7 @@ public class MenuChest : MonoBehaviour{
 		telretia = GameObject.Find ("Main Camera").GetComponent<telretia2DScript>();
 
         //Instantiate baloon
-		GameObject temp = (GameObject)Instantiate(baloon);
+		GameObject temp = Instantiate(baloon);
 		temp.transform.parent = GameObject.Find("Team(Clone)").transform;
 		Vector3 pos = GameObject.Find (gmscript.removeman.obj).transform.position;
 		pos.y += 2.5f;
@@ -69,7 +69,7 @@ public class MenuChest : MonoBehaviour{
 					CharData[] target = new CharData[] { gmscript.removeman };
 					UseSkillData[] us = new UseSkillData[1]; us[0] = new UseSkillData ();
 					us[0].useskill = sdata; us[0].user = gmscript.removeman; us[0].target = target; us[0].criticalrate = 0;
-					GameObject temps = (GameObject)Instantiate(gmscript.skillPrefab);
+					GameObject temps = Instantiate(gmscript.skillPrefab);
 					temps.GetComponent<useScript>().useSkill(us ,false);
 
                     // Kept before the trap is cleared so the close check at frame 300 still knows
@@ -103,7 +103,7 @@ public class MenuChest : MonoBehaviour{
 
 		//Instantiate Window
 		isremove = true;
-		textbox = (GameObject)Instantiate (gmscript.winText);
+		textbox = Instantiate (gmscript.winText);
 		textbox.transform.parent = this.gameObject.transform;
 		gmscript.setTextbox (textbox, gmscript.removeman.name [0] + DataBaseText.getText ("trapremoving", gmscript.systemData.language), "", "");
 	}

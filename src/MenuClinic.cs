@@ -11,7 +11,7 @@ public class MenuClinic : MonoBehaviour{
 		telretia = GameObject.Find ("Main Camera").GetComponent<telretia2DScript>();
 		gmscript = GameObject.Find ("GameManager").GetComponent<gmScript>();
 
-		textbox = (GameObject)Instantiate(gmscript.winText);
+		textbox = Instantiate(gmscript.winText);
 		textbox.transform.parent = this.gameObject.transform;
 
 		Destroy(gmscript.arrow);

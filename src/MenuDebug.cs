@@ -22,7 +22,7 @@ public class MenuDebug : MonoBehaviour
         gmscript = GameObject.Find("GameManager").GetComponent<gmScript>();
         if (gameObject.name == "MenuDebug(Clone)")
         {
-            textbox = (GameObject)Instantiate(gmscript.winText);
+            textbox = Instantiate(gmscript.winText);
             textbox.transform.parent = gameObject.transform;
         }
     }

@@ -14,7 +14,7 @@ public class MenuGuild : MonoBehaviour {
 	void Start () {
 		gmscript = GameObject.Find ("GameManager").GetComponent<gmScript> ();
 
-		textbox = Instantiate (gmscript.winText) as GameObject;
+		textbox = Instantiate (gmscript.winText);
 		textbox.transform.parent = gameObject.transform;
 	}
 

@@ -37,7 +37,7 @@ public class MenuInn : MonoBehaviour {
         //ローディング削除
         if(GameObject.Find("loading(Clone)")!=null){Destroy(GameObject.Find("loading(Clone)"));}
         //テキストボックス
-        textbox=Object.Instantiate(gmscript.winText) as GameObject;
+        textbox=Object.Instantiate(gmscript.winText);
         textbox.transform.parent=this.gameObject.transform;
         //マーク削除
         if(GameObject.Find("tutorialmark(Clone)")!=null){Destroy(GameObject.Find("tutorialmark(Clone)"));}

@@ -23,7 +23,7 @@ public class MenuItems : MonoBehaviour {
 		itemscript=GameObject.Find("MenuItem(Clone)").GetComponent<MenuItems>();
 		//テキストボックス
 		if(this.gameObject.name=="MenuItem(Clone)"){
-			textbox=Object.Instantiate(gmscript.winText) as GameObject;
+			textbox=Object.Instantiate(gmscript.winText);
 			textbox.transform.parent=this.gameObject.transform;
             //矢印削除
             Destroy(gmscript.arrow);

@@ -15,7 +15,7 @@ public class MenuName : MonoBehaviour
 		telretia = GameObject.Find ("Main Camera").GetComponent<telretia2DScript> ();
 		gmscript = GameObject.Find ("GameManager").GetComponent<gmScript> ();
 
-        textbox = (GameObject)Instantiate(gmscript.winText);
+        textbox = Instantiate(gmscript.winText);
         textbox.transform.parent = gameObject.transform;
 
         gmscript.setTextbox(textbox, DataBaseText.getText("inputcomment0", gmscript.systemData.language), DataBaseText.getText("inputcomment1", gmscript.systemData.language), DataBaseText.getText("inputcomment2", gmscript.systemData.language));
@@ -56,7 +56,7 @@ public class MenuName : MonoBehaviour
 				// menu and destroys this whole screen.
 				gmscript.windowMode = gmscript.windowMode + "Sjb";
 				
-				GameObject menujob = (GameObject)Instantiate (gmscript.menuJob);
+				GameObject menujob = Instantiate (gmscript.menuJob);
 				Destroy (gameObject.transform.parent.gameObject);
 			}
 		}

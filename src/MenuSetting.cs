@@ -25,7 +25,7 @@ public class MenuSetting : MonoBehaviour
 		telretia = GameObject.Find ("Main Camera").GetComponent<telretia2DScript> ();
 		gmscript = GameObject.Find ("GameManager").GetComponent<gmScript> ();
 
-		textbox = (GameObject)Instantiate(gmscript.winText);
+		textbox = Instantiate(gmscript.winText);
 		textbox.transform.parent = gameObject.transform;
 
         Destroy(gmscript.arrow);
@@ -117,7 +117,7 @@ public class MenuSetting : MonoBehaviour
 				gmscript.SaveSystemdata ();
 				// The whole settings screen is rebuilt so every button picks up the new textures
 				// and text.
-				GameObject menusetting = (GameObject)Instantiate (gmscript.menuSetting);
+				GameObject menusetting = Instantiate (gmscript.menuSetting);
 				Destroy (gameObject.transform.parent.gameObject);
 			}
 			if (gameObject.name == "button_type") 
@@ -132,7 +132,7 @@ public class MenuSetting : MonoBehaviour
 					gmscript.systemData.buttontype = 0;
 				}
 				gmscript.SaveSystemdata ();
-				GameObject menusetting = (GameObject)Instantiate (gmscript.menuSetting);
+				GameObject menusetting = Instantiate (gmscript.menuSetting);
 				Destroy (gameObject.transform.parent.gameObject);
 			}
 			if(gameObject.name == "button_datasave")

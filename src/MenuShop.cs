@@ -15,7 +15,7 @@ public class MenuShop : MonoBehaviour
     {
         telretia = GameObject.Find("Main Camera").GetComponent<telretia2DScript>();
         gmscript = GameObject.Find("GameManager").GetComponent<gmScript>();
-        textbox = (GameObject)Instantiate(gmscript.winText);
+        textbox = Instantiate(gmscript.winText);
         textbox.transform.parent = gameObject.transform;
 		// Category "0" (the catalogue's item kind, weapons) is what the buy list shows.
 		gmscript.category = "0";
@@ -44,7 +44,7 @@ public class MenuShop : MonoBehaviour
 				gmscript.windowMode += "Bim";
 				gmscript.pagemax = 0;
 				gmscript.page = 0;
-				GameObject menulist = (GameObject)Instantiate(gmscript.menuList);
+				GameObject menulist = Instantiate(gmscript.menuList);
 				Destroy(gameObject.transform.parent.gameObject);
 			}
 			if(gameObject.name == "button_sell")
@@ -54,7 +54,7 @@ public class MenuShop : MonoBehaviour
 				gmscript.category = string.Empty;
 				gmscript.pagemax = 0;
 				gmscript.page = 0;
-				GameObject menulist = (GameObject)Instantiate(gmscript.menuList);
+				GameObject menulist = Instantiate(gmscript.menuList);
 				Destroy(gameObject.transform.parent.gameObject);
 			}
 			if(gameObject.name == "button_judge")

@@ -36,13 +36,13 @@ public class MenuTeam : MonoBehaviour {
 		// Only the root builds the rows. Row instances also run Start, but they skip this block
 		// and only respond to touches.
 		if (gameObject.name == "MenuTeam(Clone)") {
-			textbox = Instantiate(gmscript.winText) as GameObject;
+			textbox = Instantiate(gmscript.winText);
 			textbox.transform.parent = gameObject.transform;
 			gmscript.setTextbox (textbox, DataBaseText.getText ("teamtext0", gmscript.systemData.language), DataBaseText.getText ("teamtext1", gmscript.systemData.language), DataBaseText.getText ("teamtext2", gmscript.systemData.language));
 
 			// There are exactly four rows, one per team slot. The teamData index is the row id.
 			for (int ct = 0; ct < 4; ct++) {
-				list [ct] = Instantiate (listTeam) as GameObject;
+				list [ct] = Instantiate (listTeam);
 				list [ct].transform.parent = gameObject.transform;
 				list [ct].name = "list" + ct;
 
@@ -95,7 +95,7 @@ public class MenuTeam : MonoBehaviour {
 					gmscript.windowMode += "Ich";
 					gmscript.selectcharid = "" + gmscript.playerData.teamData[id].id;
 					gmscript.category = "person";
-					GameObject temp = Instantiate (gmscript.menuChar) as GameObject;
+					GameObject temp = Instantiate (gmscript.menuChar);
 
 					// Destroys the whole team menu (the row's parent) so that only the character
 					// window stays open.
@@ -105,7 +105,7 @@ public class MenuTeam : MonoBehaviour {
 					gmscript.windowMode += "Sta";
 					gmscript.selectid = "" + id;
 
-					GameObject temp = Instantiate (gmscript.menuList) as GameObject;
+					GameObject temp = Instantiate (gmscript.menuList);
 					Destroy (GameObject.Find ("MenuTeam(Clone)"));
 				}
 			}

@@ -55,7 +55,7 @@ public class MenuTown : MonoBehaviour {
 			Destroy (GameObject.Find ("loading(Clone)"));
 		}
 
-		textbox = Instantiate (gmscript.winText) as GameObject;
+		textbox = Instantiate (gmscript.winText);
 		textbox.transform.parent = gameObject.transform;
 		// Removes any tutorial marker left from a previous visit before placing a new one.
 		if (GameObject.Find ("tutorialmark(Clone)") != null) {
@@ -66,7 +66,7 @@ public class MenuTown : MonoBehaviour {
 		if (gmscript.playerData.tutorial == 1) {
 			gmscript.setTextbox (textbox, DataBaseText.getText ("letsgoguild", gmscript.systemData.language), "", "");
 
-			GameObject tempObj = Instantiate (gmscript.tutorialmark) as GameObject;
+			GameObject tempObj = Instantiate (gmscript.tutorialmark);
 			tempObj.transform.SetParent (tutorialguild.transform);
 			// After reparenting, the scale and position are reset so the marker sits centered on
 			// its button at its natural size.
@@ -75,35 +75,35 @@ public class MenuTown : MonoBehaviour {
 
 		} else if (gmscript.playerData.tutorial == 2) {
 			gmscript.setTextbox (textbox, DataBaseText.getText ("letseditguild", gmscript.systemData.language), "", "");
-			GameObject tempObj = Instantiate (gmscript.tutorialmark) as GameObject;
+			GameObject tempObj = Instantiate (gmscript.tutorialmark);
 			tempObj.transform.SetParent (tutorialguild.transform);
 			tempObj.GetComponent<RectTransform> ().localScale = new Vector3 (1, 1, 1);
 			tempObj.GetComponent<RectTransform> ().anchoredPosition = new Vector2 (0, 0);
 		} else if (gmscript.playerData.tutorial == 3) {
 			gmscript.setTextbox (textbox, DataBaseText.getText ("letsshopping", gmscript.systemData.language), "", "");
 
-			GameObject tempObj = Instantiate (gmscript.tutorialmark) as GameObject;
+			GameObject tempObj = Instantiate (gmscript.tutorialmark);
 			tempObj.transform.SetParent (tutorialshop.transform);
 			tempObj.GetComponent<RectTransform> ().localScale = new Vector3 (1, 1, 1);
 			tempObj.GetComponent<RectTransform> ().anchoredPosition = new Vector2 (0, 0);
 
 		} else if (gmscript.playerData.tutorial == 4) {
 			gmscript.setTextbox (textbox, DataBaseText.getText ("letsequip2", gmscript.systemData.language), "", "");
-			GameObject tempObj = Instantiate (gmscript.tutorialmark) as GameObject;
+			GameObject tempObj = Instantiate (gmscript.tutorialmark);
 			tempObj.transform.SetParent (tutorialguild.transform);
 			tempObj.GetComponent<RectTransform> ().localScale = new Vector3 (1, 1, 1);
 			tempObj.GetComponent<RectTransform> ().anchoredPosition = new Vector2 (0, 0);
 		} else if (gmscript.playerData.tutorial == 5) {
 			gmscript.setTextbox (textbox, DataBaseText.getText ("letssave1", gmscript.systemData.language), "", "");
 
-			GameObject tempObj = Instantiate (gmscript.tutorialmark) as GameObject;
+			GameObject tempObj = Instantiate (gmscript.tutorialmark);
 			tempObj.transform.SetParent (tutorialsetting.transform);
 			tempObj.GetComponent<RectTransform> ().localScale = new Vector3 (1, 1, 1);
 			tempObj.GetComponent<RectTransform> ().anchoredPosition = new Vector2 (0, 0);
 
 		} else if (gmscript.playerData.tutorial == 6) {
 			gmscript.setTextbox (textbox, DataBaseText.getText ("letsentrance1", gmscript.systemData.language), DataBaseText.getText ("letsentrance2", gmscript.systemData.language), "");
-			GameObject tempObj = Instantiate (gmscript.tutorialmark) as GameObject;
+			GameObject tempObj = Instantiate (gmscript.tutorialmark);
 			tempObj.transform.SetParent (tutorialgate.transform);
 			tempObj.GetComponent<RectTransform> ().localScale = new Vector3 (1, 1, 1);
 			tempObj.GetComponent<RectTransform> ().anchoredPosition = new Vector2 (0, 0);
@@ -111,7 +111,7 @@ public class MenuTown : MonoBehaviour {
 			gmscript.setTextbox (textbox, DataBaseText.getText ("letsinn", gmscript.systemData.language), DataBaseText.getText ("letsclinic", gmscript.systemData.language), DataBaseText.getText ("letsgogo", gmscript.systemData.language));
 		} else if (gmscript.playerData.tutorial == 17) {
 			gmscript.setTextbox (textbox, DataBaseText.getText ("letssetskill1", gmscript.systemData.language), DataBaseText.getText ("letssetskill2", gmscript.systemData.language), "");
-			GameObject tempObj = Instantiate (gmscript.tutorialmark) as GameObject;
+			GameObject tempObj = Instantiate (gmscript.tutorialmark);
 			tempObj.transform.SetParent (tutorialguild.transform);
 			tempObj.GetComponent<RectTransform> ().localScale = new Vector3 (1, 1, 1);
 			tempObj.GetComponent<RectTransform> ().anchoredPosition = new Vector2 (0, 0);
@@ -133,7 +133,7 @@ public class MenuTown : MonoBehaviour {
 			if (gmscript.playerData.eventflg [12] != 0) {
 				gmscript.DebugLog (SystemInfo.operatingSystem);
 				if (SystemInfo.operatingSystem.Contains ("Android") || SystemInfo.operatingSystem.Contains ("iPhone") || SystemInfo.operatingSystem.Contains ("iPad")) {
-					GameObject temp = Instantiate (gmscript.reviewPrefab) as GameObject;
+					GameObject temp = Instantiate (gmscript.reviewPrefab);
 					// The town menu is destroyed when the review prompt opens.
 					Destroy (gameObject);
 				}

@@ -14,7 +14,7 @@ public class telretia2DScript : MonoBehaviour
 	{
 		Camera thisCam = gameObject.GetComponent<Camera> ();
 		
-		float windowaspect = (float)gameHeight / (float)gameWidth;
+		float windowaspect = gameHeight / gameWidth;
 		float scaleheight = (float)Screen.height / (float)Screen.width;
 		if (windowaspect > scaleheight) {
 			float p = scaleheight / windowaspect;
