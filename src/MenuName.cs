@@ -56,7 +56,7 @@ public class MenuName : MonoBehaviour
 				// menu and destroys this whole screen.
 				gmscript.windowMode = gmscript.windowMode + "Sjb";
 				
-				GameObject menujob = Instantiate (gmscript.menuJob);
+				Instantiate (gmscript.menuJob);
 				Destroy (gameObject.transform.parent.gameObject);
 			}
 		}

@@ -37,7 +37,7 @@ public class MenuReview : MonoBehaviour
 		gmscript.sortItemData (gmscript.playerData.itemData);
 		gmscript.SavePlayerdata ();
 		gmscript.SaveSystemdata ();
-		GameObject menushop = Instantiate (gmscript.menuTown);
+		Instantiate (gmscript.menuTown);
 		Destroy (gameObject);
 	}
 
@@ -47,7 +47,7 @@ public class MenuReview : MonoBehaviour
 		gmscript.systemData.review = 2;
 		gmscript.SavePlayerdata ();
 		gmscript.SaveSystemdata ();
-		GameObject menushop = Instantiate (gmscript.menuTown);
+		Instantiate (gmscript.menuTown);
 		Destroy (gameObject);
 	}
 }

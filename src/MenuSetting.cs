@@ -117,7 +117,7 @@ public class MenuSetting : MonoBehaviour
 				gmscript.SaveSystemdata ();
 				// The whole settings screen is rebuilt so every button picks up the new textures
 				// and text.
-				GameObject menusetting = Instantiate (gmscript.menuSetting);
+				Instantiate (gmscript.menuSetting);
 				Destroy (gameObject.transform.parent.gameObject);
 			}
 			if (gameObject.name == "button_type") 
@@ -132,7 +132,7 @@ public class MenuSetting : MonoBehaviour
 					gmscript.systemData.buttontype = 0;
 				}
 				gmscript.SaveSystemdata ();
-				GameObject menusetting = Instantiate (gmscript.menuSetting);
+				Instantiate (gmscript.menuSetting);
 				Destroy (gameObject.transform.parent.gameObject);
 			}
 			if(gameObject.name == "button_datasave")

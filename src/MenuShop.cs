@@ -44,7 +44,7 @@ public class MenuShop : MonoBehaviour
 				gmscript.windowMode += "Bim";
 				gmscript.pagemax = 0;
 				gmscript.page = 0;
-				GameObject menulist = Instantiate(gmscript.menuList);
+				Instantiate(gmscript.menuList);
 				Destroy(gameObject.transform.parent.gameObject);
 			}
 			if(gameObject.name == "button_sell")
@@ -54,7 +54,7 @@ public class MenuShop : MonoBehaviour
 				gmscript.category = string.Empty;
 				gmscript.pagemax = 0;
 				gmscript.page = 0;
-				GameObject menulist = Instantiate(gmscript.menuList);
+				Instantiate(gmscript.menuList);
 				Destroy(gameObject.transform.parent.gameObject);
 			}
 			if(gameObject.name == "button_judge")

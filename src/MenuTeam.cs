@@ -95,7 +95,7 @@ public class MenuTeam : MonoBehaviour {
 					gmscript.windowMode += "Ich";
 					gmscript.selectcharid = "" + gmscript.playerData.teamData[id].id;
 					gmscript.category = "person";
-					GameObject temp = Instantiate (gmscript.menuChar);
+					Instantiate (gmscript.menuChar);
 
 					// Destroys the whole team menu (the row's parent) so that only the character
 					// window stays open.
@@ -105,7 +105,7 @@ public class MenuTeam : MonoBehaviour {
 					gmscript.windowMode += "Sta";
 					gmscript.selectid = "" + id;
 
-					GameObject temp = Instantiate (gmscript.menuList);
+					Instantiate (gmscript.menuList);
 					Destroy (GameObject.Find ("MenuTeam(Clone)"));
 				}
 			}

@@ -133,7 +133,7 @@ public class MenuTown : MonoBehaviour {
 			if (gmscript.playerData.eventflg [12] != 0) {
 				gmscript.DebugLog (SystemInfo.operatingSystem);
 				if (SystemInfo.operatingSystem.Contains ("Android") || SystemInfo.operatingSystem.Contains ("iPhone") || SystemInfo.operatingSystem.Contains ("iPad")) {
-					GameObject temp = Instantiate (gmscript.reviewPrefab);
+					Instantiate (gmscript.reviewPrefab);
 					// The town menu is destroyed when the review prompt opens.
 					Destroy (gameObject);
 				}

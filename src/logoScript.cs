@@ -16,8 +16,8 @@ public class logoScript : MonoBehaviour {
 	void Update () {
 		// After 201 frames the title and the ad object are created and the logo removes itself.
 		if (count > 200) {
-			GameObject objInstance = Instantiate(gmscript.titlePrefab);
-			GameObject admobInstance = Instantiate (admob);
+			Instantiate(gmscript.titlePrefab);
+			Instantiate (admob);
 			// タイトル生成
 			Destroy (gameObject);
 			count = 0;
