@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// One script serves three roles. The root menu is named "MenuList(Clone)". Each row prefab is
-/// named "list0".."list4". The arrow and option buttons are separate objects. Update reacts to
+/// One script serves three roles. The root menu is named "MenuList(Clone)". Each row is made from a
+/// row prefab and named "list0".."list4". The arrow and option buttons are separate objects. Update reacts to
 /// touches on whichever object carries this script, and state changes go through menuscript, the
 /// root's instance.
 /// </summary>
@@ -724,7 +724,7 @@ public class MenuList : MonoBehaviour
                     }
                     else
                     {
-                        bool isEquip = false;
+                        bool isMoved = false;
                         // The item goes into the first empty storage slot. It is cloned into
                         // storage before being deleted from the bag, and both arrays are
                         // re-sorted. If no slot is free, nothing changes and the "full" message is
@@ -733,18 +733,16 @@ public class MenuList : MonoBehaviour
                         {
                             if (gmscript.playerData.kinkoData[i] == null)
                             {
-                                // The clone must be stored first, because the deletion below uses
-                                // this item's bag number.
                                 gmscript.playerData.kinkoData[i] = itemData.getClone();
                                 gmscript.sortItemData(gmscript.playerData.kinkoData);
                                 gmscript.playerData.delItemData(itemData.bag);
                                 gmscript.sortItemData(gmscript.playerData.itemData);
-                                isEquip = true;
+                                isMoved = true;
                                 break;
                             }
                         }
 
-                        if (!isEquip)
+                        if (!isMoved)
                         {
                             gmscript.playSe("ng");
                             gmscript.setTextbox(gameObject.transform.parent.GetComponent<MenuList>().textbox, DataBaseText.getText("kinkoover", gmscript.systemData.language), string.Empty, string.Empty);
@@ -762,7 +760,7 @@ public class MenuList : MonoBehaviour
                 {
                     ItemData itemData = gmscript.playerData.getKinkoDataId(id);
 
-                    bool isEquip = false;
+                    bool isMoved = false;
                     // This mirrors the storage deposit. The item is cloned into the first empty
                     // bag slot, then removed from storage by its bag number, and both arrays are
                     // re-sorted.
@@ -774,12 +772,12 @@ public class MenuList : MonoBehaviour
                             gmscript.sortItemData(gmscript.playerData.itemData);
                             gmscript.playerData.delKinkoData(itemData.bag);
                             gmscript.sortItemData(gmscript.playerData.kinkoData);
-                            isEquip = true;
+                            isMoved = true;
                             break;
                         }
                     }
 
-                    if (!isEquip)
+                    if (!isMoved)
                     {
                         gmscript.playSe("ng");
                         gmscript.setTextbox(gameObject.transform.parent.GetComponent<MenuList>().textbox, DataBaseText.getText("bagover", gmscript.systemData.language), string.Empty, string.Empty);
@@ -1048,7 +1046,7 @@ public class MenuList : MonoBehaviour
 
     /// <summary>
     /// This rebuilds the five row objects for the current screen, refills the matching data array
-    /// and pagemax, and then redraws the page. Call it after any change to the bag, storage, party
+    /// and pagemax (Jim/Wim's are built once in Start), and then redraws the page. Call it after any change to the bag, storage, party
     /// or chest.
     /// </summary>
     public void UpdataDataBase()
@@ -1590,12 +1588,12 @@ public class MenuList : MonoBehaviour
             ItemData cItem = gmscript.playerData.getItemDataId(gmscript.selectitemid);
             // Extraction candidates share the first id character with the source and exclude the
             // source itself (same bag slot).
-            string slot = cItem.id.Substring(0, 1);
+            string kind = cItem.id.Substring(0, 1);
 
             listnum = 0;
             for (int i = 0; i < gmscript.playerData.itemData.Length; i++)
             {
-                if (gmscript.playerData.itemData[i] != null && gmscript.playerData.itemData[i].id.Substring(0, 1) == slot && gmscript.playerData.itemData[i].bag != cItem.bag)
+                if (gmscript.playerData.itemData[i] != null && gmscript.playerData.itemData[i].id.Substring(0, 1) == kind && gmscript.playerData.itemData[i].bag != cItem.bag)
                 {
                     listnum++;
                 }
@@ -1605,7 +1603,7 @@ public class MenuList : MonoBehaviour
             listnum = 0;
             for (int i = 0; i < gmscript.playerData.itemData.Length; i++)
             {
-                if (gmscript.playerData.itemData[i] != null && gmscript.playerData.itemData[i].id.Substring(0, 1) == slot && gmscript.playerData.itemData[i].bag != cItem.bag)
+                if (gmscript.playerData.itemData[i] != null && gmscript.playerData.itemData[i].id.Substring(0, 1) == kind && gmscript.playerData.itemData[i].bag != cItem.bag)
                 {
                     itemdata[listnum] = gmscript.playerData.itemData[i];
                     listnum++;
@@ -1879,8 +1877,7 @@ public class MenuList : MonoBehaviour
                if(gmscript.playerData.charData[j]!=null){
                     bool isteam=false;
 
-                    // Only the first four team slots count as being in the party. Characters not
-                    // found there are listed.
+                    // Characters in none of the four team slots are listed.
                     for(int i=0; i<4; i++){
                         if(gmscript.playerData.teamData[i]!=null && gmscript.playerData.teamData[i].id==  gmscript.playerData.charData[j].id){
                             isteam=true;
@@ -1967,11 +1964,11 @@ public class MenuList : MonoBehaviour
                        list[i].transform.Find("lv").GetComponent<GUIText>().text = string.Empty;
                     }
 
-                    if (chardata[i + (gmscript.page * maxlist)].pos == 0)
+                    if (chardata[i + (gmscript.page * maxlist)].pos == POS.FRONT)
                     {
                         list[i].transform.Find("pos").GetComponent<GUITexture>().texture = gmscript.iconpos[0];
                     }
-                    else if (chardata[i + (gmscript.page * maxlist)].pos == 1)
+                    else if (chardata[i + (gmscript.page * maxlist)].pos == POS.BEHIND)
                     {
                         list[i].transform.Find("pos").GetComponent<GUITexture>().texture = gmscript.iconpos[1];
                     }else{
@@ -2236,7 +2233,7 @@ public class MenuList : MonoBehaviour
                         }
                     }
 
-                    // These screens list catalogue or chest records, so rows carry the item id.
+                    // These screens list catalogue, chest or event-item records, so rows carry the item id.
                     // The other screens carry the bag slot, which the handlers look up.
                     if (gmscript.getWinstr() == "Bim" || gmscript.getWinstr() == "Cim" || gmscript.getWinstr() == "Uei" || gmscript.getWinstr() == "Sro")
                     {
