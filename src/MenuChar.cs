@@ -141,13 +141,13 @@ public class MenuChar : MonoBehaviour{
 			if(this.gameObject.name == "button_changepos"){
 				// Only rows 0 and 1 toggle; any other pos value (benched characters) leaves the
 				// button silent.
-				if(charscript.chardata.pos == 0){
+				if(charscript.chardata.pos == POS.FRONT){
                     gmscript.playSe("touch");
-					charscript.chardata.pos = 1;
+					charscript.chardata.pos = POS.BEHIND;
 					charscript.UpdataPage();
-				}else if(charscript.chardata.pos == 1){
+				}else if(charscript.chardata.pos == POS.BEHIND){
                     gmscript.playSe("touch");
-					charscript.chardata.pos = 0;
+					charscript.chardata.pos = POS.FRONT;
 					charscript.UpdataPage();
 				}
 			}
@@ -279,14 +279,14 @@ public class MenuChar : MonoBehaviour{
         this.transform.Find("vision").GetComponent<GUIText>().text = ""+chardata.getResist2(4);
 
         //Team or not
-        if (chardata.pos == 0) {
+        if (chardata.pos == POS.FRONT) {
             button_equip.SetActive(true);
             button_pos.SetActive(true);
             button_teamout.SetActive(true);
             button_chardelete.SetActive(false);
 			this.transform.Find("pos").GetComponent<GUITexture>().texture = gmscript.iconpos[0];
 			this.transform.Find("button_changepos").GetComponent<GUITexture>().texture = iconpos[1];
-		} else if (chardata.pos == 1) {
+		} else if (chardata.pos == POS.BEHIND) {
             button_equip.SetActive(true);
             button_pos.SetActive(true);
             button_teamout.SetActive(true);
@@ -371,14 +371,14 @@ public class MenuChar : MonoBehaviour{
             }
 
             //Set Ijou Icons
-            int num = 0;
+            int iconno = 0;
             // Active effects fill slots left to right, skipping inactive ones; status entry i uses
             // icon i, so iconijou index 0 is the blank. More than eight active effects would look
             // up a missing icon8.
             for(int i = 0;i < chardata.status.Length;i++){
                 if(chardata.getStatus(i) != 0){
-                    person.transform.Find("icon"+num).transform.GetComponent<GUITexture>().texture = gmscript.iconijou[i];
-                    num++;
+                    person.transform.Find("icon"+iconno).transform.GetComponent<GUITexture>().texture = gmscript.iconijou[i];
+                    iconno++;
                 }
             }
 		}
@@ -387,10 +387,10 @@ public class MenuChar : MonoBehaviour{
 			for(int i = 0;i < 4;i++){
 				// Every one of the four slots must resolve to an item, since the result is used
 				// without a null check.
-				ItemData id = gmscript.playerData.getItemDataId(charscript.chardata.eq[i]);
-				Texture2D tex = Resources.Load("Images/icon/item/" + id.icon) as Texture2D;
+				ItemData item = gmscript.playerData.getItemDataId(charscript.chardata.eq[i]);
+				Texture2D tex = Resources.Load("Images/icon/item/" + item.icon) as Texture2D;
                 charscript.eq[i].transform.Find("icon").gameObject.GetComponent<GUITexture>().texture = tex;
-                charscript.eq[i].transform.Find("name").gameObject.GetComponent<GUIText>().text = id.getName(gmscript.systemData.language);
+                charscript.eq[i].transform.Find("name").gameObject.GetComponent<GUIText>().text = item.getName(gmscript.systemData.language);
                 charscript.eq[i].SetActive (true);
 			}
 		}
