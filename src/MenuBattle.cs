@@ -48,20 +48,20 @@ public class MenuBattle : MonoBehaviour {
 			if (GameObject.Find ("MarkInfo(Clone)") == null) {
 				GameObject temp2 = Instantiate (markchar);
 
-				int num = 0;
+				int slot = 0;
 				// The last team slot whose id matches wins; with no match the marker stays on slot
 				// 0.
 				for (int i = 0; i < gmscript.playerData.teamData.Length; i++) {
 					if (gmscript.playerData.teamData [i] != null) {
 						if (gmscript.playerData.teamData [i].id == btlscript.actionchar.id) {
-							num = i;
+							slot = i;
 						}
 					}
 				}
 				Rect rect = temp2.transform.GetComponent<GUITexture> ().pixelInset;
 				// Each slot is 20 units lower from a base of 455, so slot 2 gives 415 times the
 				// screen scale.
-				rect.y = (460 - (5 + num * 20)) * telretia.getScale ();
+				rect.y = (460 - (5 + slot * 20)) * telretia.getScale ();
 				temp2.transform.GetComponent<GUITexture> ().pixelInset = rect;
 			}
 
@@ -128,11 +128,11 @@ public class MenuBattle : MonoBehaviour {
 
 						// Enemy balloons sit above the sprite by size divided by 1.5, capped at a
 						// height of 8 so they stay on screen.
-						float j = pos.y + gmscript.playerData.enemyData [i].size / 1.5f;
-						if (j > 8f) {
-							j = 8f;
+						float y = pos.y + gmscript.playerData.enemyData [i].size / 1.5f;
+						if (y > 8f) {
+							y = 8f;
 						}
-						Vector3 pp2 = new Vector3 (pos.x, j, 0);
+						Vector3 pp2 = new Vector3 (pos.x, y, 0);
 						temp2.transform.position = pp2;
 						temp2.transform.parent = gameObject.transform;
 					}
@@ -188,16 +188,16 @@ public class MenuBattle : MonoBehaviour {
 
 			// メニューから防御
 			if(gameObject.name == "button_defense"){
-				UseSkillData[] user = new UseSkillData[1];
-				user[0] = new UseSkillData();
+				UseSkillData[] uses = new UseSkillData[1];
+				uses[0] = new UseSkillData();
 				// Defending is carried out as skill 0900 with one empty target slot and no
 				// critical chance.
-				user[0].useskill = DataBase.getSkillDataId("0900");
-				user[0].user = btlscript.actionchar;
-				user[0].target =  new CharData[1];
-				user[0].criticalrate = 0;
+				uses[0].useskill = DataBase.getSkillDataId("0900");
+				uses[0].user = btlscript.actionchar;
+				uses[0].target =  new CharData[1];
+				uses[0].criticalrate = 0;
 				GameObject skill = Instantiate(gmscript.skillPrefab);
-				skill.GetComponent<useScript>().useSkill(user,true);
+				skill.GetComponent<useScript>().useSkill(uses,true);
 				Destroy(GameObject.Find("iconYubi(Clone)"));
 				Destroy(gameObject.transform.parent.gameObject);
 			}
