@@ -68,16 +68,16 @@ public class MenuSetting : MonoBehaviour
 
 				gmscript.windowMode = "Ttl";
 				
-				GameObject[] mainmenu = new GameObject[] {GameObject.Find("Town(Clone)"), GameObject.Find("Dungeon(Clone)"), GameObject.Find("Screen(Clone)"), GameObject.Find("Team(Clone)")};
-				int screenid = 30;
-				GameObject[] prefabs = new GameObject[] {gmscript.titlePrefab};
-				int titleid = 0;
-				string mode = null;
-				GameObject[] deletedmenu = null;
-				int soundid = 0;
-				string soundname = null;
-				GameObject[] deletedprefab = new GameObject[]{gameObject.transform.parent.gameObject};
-				gmscript.ShiftScreen(mainmenu, screenid, prefabs, titleid, mode, deletedmenu, soundid, soundname, deletedprefab, false, false);
+				GameObject[] delscreen = new GameObject[] {GameObject.Find("Town(Clone)"), GameObject.Find("Dungeon(Clone)"), GameObject.Find("Screen(Clone)"), GameObject.Find("Team(Clone)")};
+				int move = 30;
+				GameObject[] showscreen1 = new GameObject[] {gmscript.titlePrefab};
+				int wait1 = 0;
+				string bgm1 = null;
+				GameObject[] showscreen2 = null;
+				int wait2 = 0;
+				string bgm2 = null;
+				GameObject[] delobj = new GameObject[]{gameObject.transform.parent.gameObject};
+				gmscript.ShiftScreen(delscreen, move, showscreen1, wait1, bgm1, showscreen2, wait2, bgm2, delobj, false, false);
 			}
 			if (gameObject.name == "button_sound") 
 			{
@@ -171,17 +171,17 @@ public class MenuSetting : MonoBehaviour
 
 					gmscript.windowMode = "Ttl";
 					
-					GameObject[] mainmenu = new GameObject[] {GameObject.Find("Town(Clone)"), GameObject.Find("Dungeon(Clone)"), GameObject.Find("Screen(Clone)"), GameObject.Find("Team(Clone)")};
-					int screenid = 30;
-					GameObject[] prefabs = new GameObject[] {gmscript.titlePrefab};
-					int titleid = 0;
-					// Unlike back-to-title, this passes mode "title".
-					string mode = "title";
-					GameObject[] deletedmenu = null;
-					int soundid = 0;
-					string soundname = null;
-					GameObject[] deletedprefab = new GameObject[] {gameObject.transform.parent.gameObject};
-					gmscript.ShiftScreen(mainmenu, screenid, prefabs, titleid, mode, deletedmenu, soundid, soundname, deletedprefab, false, false);
+					GameObject[] delscreen = new GameObject[] {GameObject.Find("Town(Clone)"), GameObject.Find("Dungeon(Clone)"), GameObject.Find("Screen(Clone)"), GameObject.Find("Team(Clone)")};
+					int move = 30;
+					GameObject[] showscreen1 = new GameObject[] {gmscript.titlePrefab};
+					int wait1 = 0;
+					// Unlike back-to-title, this plays the "title" BGM with the title screen.
+					string bgm1 = "title";
+					GameObject[] showscreen2 = null;
+					int wait2 = 0;
+					string bgm2 = null;
+					GameObject[] delobj = new GameObject[] {gameObject.transform.parent.gameObject};
+					gmscript.ShiftScreen(delscreen, move, showscreen1, wait1, bgm1, showscreen2, wait2, bgm2, delobj, false, false);
 				}
 				else
 				{
