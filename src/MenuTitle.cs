@@ -115,15 +115,15 @@ public class MenuTitle : MonoBehaviour {
 
 			}
 
-			TextAsset txPlayerdata = Resources.Load ("DataChest") as TextAsset;
-			ChestData[] tempDataBase = LitJson.JsonMapper.ToObject<ChestData[]> (txPlayerdata.text);
+			TextAsset txChestdata = Resources.Load ("DataChest") as TextAsset;
+			ChestData[] chestdata = LitJson.JsonMapper.ToObject<ChestData[]> (txChestdata.text);
 
 			// Chest slots missing from the save are filled from the DataChest resource. The
 			// fixChest array must be at least as long as that data.
-			for (int ct = 0; ct < tempDataBase.Length; ct++) {
+			for (int ct = 0; ct < chestdata.Length; ct++) {
 
 				if(gmscript.playerData.fixChest [ct] == null){
-					gmscript.playerData.fixChest [ct] = tempDataBase [ct];
+					gmscript.playerData.fixChest [ct] = chestdata [ct];
 					gmscript.playerData.fixChest [ct].itemdata = new ItemData[gmscript.playerData.fixChest [ct].itemid.Length];
 					for (int cp = 0; cp < gmscript.playerData.fixChest [ct].itemid.Length; cp++) {
 						// "0000" marks an empty slot and leaves its itemdata null.
