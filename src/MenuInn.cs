@@ -71,7 +71,7 @@ public class MenuInn : MonoBehaviour {
     //Button-Stay
     public void buttonStay(){
         // Status 1 equal to 0 is the condition used for both the check and the healing loop; if no
-        // member in the team array meets it, the stay is refused and nothing is charged or healed.
+        // member in the team array meets it, the stay is refused and no one is healed.
         bool flag1a=false;
         for(int a=0; a<gmscript.playerData.teamData.Length; a++){
             if(gmscript.playerData.teamData[a]!=null&&gmscript.playerData.teamData[a].getStatus(1)==0){
@@ -121,7 +121,7 @@ public class MenuInn : MonoBehaviour {
     }
     //Button-Stock
     public void buttonStock(){
-        // Appends a three-letter code to the window-mode string; backWinstr presumably pops it
+        // Appends a three-letter code to the window-mode string; backWinstr drops it
         // again, so each push must be matched when leaving.
         gmscript.windowMode+="Kii";
         gmscript.showWindow(this.gameObject);

@@ -350,10 +350,6 @@ public class MenuItems : MonoBehaviour {
 					return;
 				}
 				//宝玉所持チェック
-				int wk_num1=0;
-				for(int a=0; a<itemscript.itemdata.modify.Length; a++){
-					if(itemscript.itemdata.modify[a]!=null){wk_num1++;}
-				}
 				bool flag1b=false;
 				// Only appraised items (jg 1) count as gems; the item's type value 0..3 picks
 				// which craft flag the gem must have set.
