@@ -292,12 +292,12 @@ public class MenuList : MonoBehaviour
 
                 if (name == "button_front")
                 {
-                    gmscript.playerData.teamData[int.Parse(gmscript.selectid)].pos = 0;
+                    gmscript.playerData.teamData[int.Parse(gmscript.selectid)].pos = POS.FRONT;
                 }
 
                 if (name == "button_back")
                 {
-                    gmscript.playerData.teamData[int.Parse(gmscript.selectid)].pos = 1;
+                    gmscript.playerData.teamData[int.Parse(gmscript.selectid)].pos = POS.BEHIND;
                 }
 
                 // Placing a character advances tutorial step 2 to 3.
