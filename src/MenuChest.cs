@@ -98,7 +98,7 @@ public class MenuChest : MonoBehaviour{
         //Access basic classes
 		gmscript = GameObject.Find ("GameManager").GetComponent<gmScript> ();
 		// Blocks other menu input until the sequence finishes and sets isCommand back.
-		GameObject.Find ("GameManager").GetComponent<gmScript> ().isCommand = false;
+		gmscript.isCommand = false;
 		count = 0;
 
 		//Instantiate Window
