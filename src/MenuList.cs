@@ -2,9 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// One script serves three roles. The root menu is named "MenuList(Clone)". Each row is made from a
-/// row prefab and named "list0".."list4". The arrow and option buttons are separate objects. Update reacts to
-/// touches on whichever object carries this script, and state changes go through menuscript, the
-/// root's instance.
+/// row prefab and named "list0".."list4". The arrow and option buttons are separate objects. Update
+/// reacts to touches on whichever object carries this script, and state changes go through
+/// menuscript, the root's instance.
 /// </summary>
 public class MenuList : MonoBehaviour
 {
@@ -1046,8 +1046,8 @@ public class MenuList : MonoBehaviour
 
     /// <summary>
     /// This rebuilds the five row objects for the current screen, refills the matching data array
-    /// and pagemax (Jim/Wim's are built once in Start), and then redraws the page. Call it after any change to the bag, storage, party
-    /// or chest.
+    /// and pagemax (Jim/Wim's are built once in Start), and then redraws the page. Call it after any
+    /// change to the bag, storage, party or chest.
     /// </summary>
     public void UpdataDataBase()
     {
@@ -2233,8 +2233,8 @@ public class MenuList : MonoBehaviour
                         }
                     }
 
-                    // These screens list catalogue, chest or event-item records, so rows carry the item id.
-                    // The other screens carry the bag slot, which the handlers look up.
+                    // These screens list catalogue, chest or event-item records, so rows carry the
+                    // item id. The other screens carry the bag slot, which the handlers look up.
                     if (gmscript.getWinstr() == "Bim" || gmscript.getWinstr() == "Cim" || gmscript.getWinstr() == "Uei" || gmscript.getWinstr() == "Sro")
                     {
                         list[i].GetComponent<MenuList>().id = itemdata[i + (gmscript.page * maxlist)].id;
